@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class to_front_s : MonoBehaviour 
+{
+	private Component [] all_rend;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		all_rend = GetComponentsInChildren <Renderer>();
+		for (int w = 0; w < all_rend.Length; w ++)
+		{
+			((Renderer)all_rend [w]).GetComponent <Renderer>().material.renderQueue = -100000;
+		}
+	}
+	
+	void FixedUpdate () {
+	
+	}
+}
