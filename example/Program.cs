@@ -1,0 +1,2 @@
+using UnityEngine;
+public static class Program { public static void Main(){ Host.Frame(); } }
