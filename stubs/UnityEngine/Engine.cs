@@ -207,6 +207,29 @@ internal static class Engine {
 		} else o.destroyed = true;
 	}
 
+	// As Unity's serializer does: a serialized field left null gets an empty string, array, list,
+	// GUIStyle or [Serializable] class; structs are filled the same way.
+	internal static object serialized_defaults(object o){
+		for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)){
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly) continue;
+				Type ft = f.FieldType;
+				object v = f.GetValue(o);
+				if (v == null){
+					if (ft == typeof(string)) v = "";
+					else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+					else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && (ft.IsDefined(typeof(SerializableAttribute), false) || ft == typeof(GUIStyle)))
+						v = serialized_defaults(Activator.CreateInstance(ft, true));
+					else continue;
+					f.SetValue(o, v);
+				} else if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.IsDefined(typeof(SerializableAttribute), false)){
+					f.SetValue(o, serialized_defaults(v));
+				}
+			}
+		return o;
+	}
+
 	// Instantiate: clones the tree; public and [SerializeField] fields are copied, references into
 	// the tree point at the clones.
 	internal static Object clone(Object original, Vector3? pos, Quaternion? rot){

@@ -82,6 +82,7 @@ public sealed class GameObject : Object {
 				if (need != null && GetComponent(need) == null) AddComponent(need);
 		var c = (Component)Activator.CreateInstance(t, true);
 		c.attach(this);
+		if (c is MonoBehaviour) Engine.serialized_defaults(c);
 		components.Add(c);
 		Engine.woken(c);
 		return c;
