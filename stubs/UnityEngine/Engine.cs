@@ -131,7 +131,7 @@ internal static class Engine {
 				message(b, "Start");
 				if (!runs(b)) continue;
 			}
-			message(b, name);
+			if (name != "Start") message(b, name);
 		}
 	}
 	internal static void frame(){

@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 19: the pathfinding grid (grid_creator_s, pps_obj_s, cell_s).
+public class PathfindingTests : System.IDisposable {
+	public PathfindingTests(){ Host.Reset(); Random.InitState(1); }
+	public void Dispose(){ Host.Reset(); }
+
+	// Stands in for an enemy: tells its pps_obj_s to walk to the target each step.
+	class walker : MonoBehaviour {
+		public GameObject target;
+		void FixedUpdate(){ GetComponent<pps_obj_s>().move_to_target(target, 0.05f); }
+	}
+
+	// A wall across column 4 from the ring up to row 5; row 6 is the gap.
+	static readonly Vector2[] wall = Enumerable.Range(1, 5).Select(y => new Vector2(4, y)).ToArray();
+
+	[Fact]
+	public void pathfinding_grid(){
+		grid_creator_s grid = null;
+		GameObject agent = null, target = null;
+		Host.Build(() => {
+			grid = Grid.room(8, 1, Grid.ring(8, wall));
+			target = new GameObject("target");
+			target.transform.position = new Vector3(3.5f, 0.5f, 5.5f);
+			target.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+			agent = new GameObject("agent");
+			agent.transform.position = new Vector3(1.5f, 0.5f, 1.5f);
+			agent.transform.rotation = Quaternion.LookRotation(new Vector3(2, 0, 4));
+			agent.AddComponent<pps_obj_s>();
+			agent.AddComponent<walker>().target = target;
+		});
+		int lines = Debug.lines.Count;
+		Host.Frame();
+		// build_colliders: the outer columns and the wall (joined to the ring below it) as vertical runs,
+		// the lone ring cells of rows 0 and 7 as three horizontal runs.
+		Host.Frame();
+		var walls = grid.colliders.transform.Cast<Transform>().ToList();
+		Assert.Equal(6, walls.Count);
+		var box = walls.Single(w => w.position.x == 4).GetComponentInChildren<BoxCollider>().bounds;
+		Assert.Equal(new Vector3(4, 0, 0), box.min);
+		Assert.Equal(new Vector3(5, 2, 6), box.max);
+		Assert.True(GameObject.Find("start_point") == null);
+
+		// get_free_coord: a free cell's centre (get_path has marked the cells it reached with -1).
+		Assert.Equal(64 - 28 - 5, grid.free_cell_count);
+		for (int i = 0; i < 20; i++){
+			Vector2 c = grid.get_free_coord();
+			Assert.Equal(new Vector2(0.5f, 0.5f), c - new Vector2((int)c.x, (int)c.y));
+			Assert.NotEqual(1, grid.grid_array[(int)c.x, (int)c.y]);
+		}
+
+		// A target in sight: straight at it, off the cell centres.
+		for (int i = 0; i < 150 && Vector3.Distance(agent.transform.position, target.transform.position) > 0.75f; i++){
+			Host.Frame();
+			Vector3 p = agent.transform.position;
+			Assert.True(Mathf.Abs((p.x - 1.5f) * 2 - (p.z - 1.5f)) < 0.01f, "off the line at " + p);
+		}
+		Assert.True(Vector3.Distance(agent.transform.position, target.transform.position) <= 0.75f);
+
+		// Moved behind the wall (the owner forces a new look, as enemy6_s does): round through the gap.
+		target.transform.position = new Vector3(6.5f, 0.5f, 2.5f);
+		agent.GetComponent<pps_obj_s>().force_intervals();
+		float top = 0;
+		for (int i = 0; i < 600 && Vector3.Distance(agent.transform.position, target.transform.position) > 0.75f; i++){
+			Host.Frame();
+			Vector3 p = agent.transform.position;
+			if (p.x > 3.9f && p.x < 5.1f) Assert.True(p.z > 5.9f, "in the wall at " + p);
+			top = Mathf.Max(top, p.z);
+		}
+		Assert.True(Vector3.Distance(agent.transform.position, target.transform.position) <= 0.75f);
+		Assert.True(top > 6);
+		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
+	}
+}
