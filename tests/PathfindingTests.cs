@@ -43,7 +43,7 @@ public class PathfindingTests : System.IDisposable {
 		Assert.Equal(new Vector3(5, 2, 6), box.max);
 		Assert.True(GameObject.Find("start_point") == null);
 
-		// get_free_coord: a free cell's centre (get_path has marked the cells it reached with -1).
+		// get_free_coord: a free cell's centre.
 		Assert.Equal(64 - 28 - 5, grid.free_cell_count);
 		for (int i = 0; i < 20; i++){
 			Vector2 c = grid.get_free_coord();
@@ -71,6 +71,74 @@ public class PathfindingTests : System.IDisposable {
 		}
 		Assert.True(Vector3.Distance(agent.transform.position, target.transform.position) <= 0.75f);
 		Assert.True(top > 6);
+		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
+	}
+
+	static GameObject box(string name, int layer, Vector3 centre, Vector3 size){
+		var g = new GameObject(name) { layer = layer };
+		g.transform.position = centre;
+		g.AddComponent<BoxCollider>().size = size;
+		return g;
+	}
+	static Color colour(grid_creator_s grid, int x, int y){
+		var cell = grid.GetComponentsInChildren<cell_s>().Single(c => c.pos_x == x && c.pos_y == y);
+		return cell.plane.GetComponent<Renderer>().material.color;
+	}
+
+	// Setup mode (release off): F8 shows the grid camera, the mouse paints cells, fill_by_colliders
+	// blocks the cells under layer-8 colliders, and convert_array follows the grid.
+	[Fact]
+	public void grid_setup_mode(){
+		grid_creator_s grid = null;
+		Camera main = null;
+		Host.Build(() => {
+			grid = Grid.room(6, 1, Grid.ring(6), release: false, build_colliders: false);
+			main = new GameObject("main_camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			var tall = new Vector3(0.6f, 3, 1.6f);
+			box("rock", 8, new Vector3(3.5f, 5, 2), tall);
+			box("target_obj", 8, new Vector3(2.5f, 5, 4), tall);
+			box("crate", 0, new Vector3(1.5f, 5, 4), tall);
+		});
+		int lines = Debug.lines.Count;
+		Host.Frames(2);
+		Assert.Equal(36, grid.GetComponentsInChildren<cell_s>().Length);
+		Assert.Equal(new Color(1, 0, 0, 0.4f), colour(grid, 0, 3));
+		Assert.Equal(new Color(1, 1, 1, 0.4f), colour(grid, 1, 2));
+
+		Host.Key(KeyCode.F8, true);
+		Host.Frame();
+		var cam = GameObject.Find("pps_camera(Clone)").GetComponent<Camera>();
+		Assert.True(!main.enabled && cam.enabled && cam.orthographic);
+		Assert.Equal(new Vector3(3, 10, 3), cam.transform.position);
+
+		Vector3 v = cam.WorldToViewportPoint(new Vector3(1.5f, 0, 2.5f));
+		Host.MouseAt(v.x * Screen.width, v.y * Screen.height);
+		Host.Mouse(0, true);
+		Host.Frame();
+		Assert.Equal(1, grid.grid_array[1, 2]);
+		Assert.Equal(new Color(1, 0, 0, 0.4f), colour(grid, 1, 2));
+		Assert.Equal(21, grid.fill_count);
+		Assert.Contains(new Vector2(1, 2), grid.convert_array.Take(grid.fill_count));
+		Host.Mouse(0, false);
+		Host.Mouse(1, true);
+		Host.Frame();
+		Assert.Equal(0, grid.grid_array[1, 2]);
+		Assert.Equal(20, grid.fill_count);
+		Host.Mouse(1, false);
+
+		Host.Key(KeyCode.F8, false);
+		Host.Frame();
+		Assert.True(main.enabled && cam == null);
+
+		grid.fill_by_colliders = true;
+		Host.Frames(110);
+		Assert.False(grid.fill_by_colliders);
+		Assert.Equal(1, grid.grid_array[3, 1]);
+		Assert.Equal(1, grid.grid_array[3, 2]);
+		Assert.Equal(0, grid.grid_array[2, 3]);
+		Assert.Equal(0, grid.grid_array[1, 3]);
+		Assert.Equal(22, grid.fill_count);
+		Assert.Equal(new Color(1, 0, 0, 0.4f), colour(grid, 3, 2));
 		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
 	}
 }
