@@ -7,7 +7,9 @@ using UnityEngine;
 /// look up and the prefabs they instantiate, built in code. The example and the tests share it.
 /// </summary>
 public static class MenuScene {
-	public static GameObject base_menu, quest, diff_select, options;
+	public static GameObject base_menu, quest, diff_select, options, pause_set;
+	// The options sliders: horizontal tracks across the middle 0.4 of the screen, 0.1 of its height.
+	public static readonly float[] slider_y = { 0.2f, 0.35f, 0.5f };
 
 	// A pgs widget, centred, offset_y design units below the middle of the screen.
 	public static GameObject widget(Transform parent, string name, string text, float offset_y){
@@ -33,6 +35,12 @@ public static class MenuScene {
 		Host.Frame();
 		Host.Mouse(0, false);
 		Host.Frame();
+	}
+	// Moves the mouse onto the knob of the slider at slider_y[i], where it would stand for value.
+	public static void point_at_slider(int i, float value){
+		float x = Screen.width * 0.3f, w = Screen.width * 0.4f, knob = w * 0.13f;
+		float min_x = x + w / 11, max_x = x + w - w / 11f;
+		Host.MouseAt(min_x + (max_x - knob - min_x) * value + knob / 2, Screen.height * (1 - slider_y[i] - 0.045f));
 	}
 	public static GameObject sound(string name){
 		var g = new GameObject(name) { tag = "tag_sound" };
@@ -82,7 +90,25 @@ public static class MenuScene {
 		widget(diff_select.transform, "diff_description", "", 220).GetComponent<pgs>().ImageSettings.button = false;
 
 		options.AddComponent<options_s>().black = new Texture2D { name = "black" };
-		foreach (var p in new[] { base_menu, quest, diff_select, options }) Host.Prefab(p);
+		var track = new Texture2D { name = "slider" };
+		var knob = new Texture2D { name = "knob" };
+		var mus = new GameObject("music_slider").AddComponent<music_slider_s>();
+		mus.vertical = false; mus.x_koeff = 0.3f; mus.y_koeff = slider_y[0]; mus.width_koeff = 0.4f; mus.height_koeff = 0.1f;
+		mus.slide_back_vertical = track; mus.slide_button = knob; mus.transform.parent = options.transform;
+		var mouse = new GameObject("mouse_slider").AddComponent<mouse_slider_s>();
+		mouse.vertical = false; mouse.x_koeff = 0.3f; mouse.y_koeff = slider_y[1]; mouse.width_koeff = 0.4f; mouse.height_koeff = 0.1f;
+		mouse.slide_back_vertical = track; mouse.slide_button = knob; mouse.transform.parent = options.transform;
+		var quality = new GameObject("quality_slider").AddComponent<quality_slider_s>();
+		quality.vertical = false; quality.x_koeff = 0.3f; quality.y_koeff = slider_y[2]; quality.width_koeff = 0.4f; quality.height_koeff = 0.1f;
+		quality.slide_back_vertical = track; quality.slide_button = knob; quality.transform.parent = options.transform;
+		widget(options.transform, "opt_quality_text", "", 160).GetComponent<pgs>().ImageSettings.button = false;
+		var back = widget<opt_back_s>(options.transform, "opt_back", "Back", 250);
+		back.base_menu = base_menu;
+		// The pause menu's backdrop alone: what Back brings back in a game level.
+		pause_set = new GameObject("pause_set");
+		pause_set.AddComponent<pause_set_s>().black = new Texture2D { name = "black" };
+		back.pause_set = pause_set;
+		foreach (var p in new[] { base_menu, quest, diff_select, options, pause_set }) Host.Prefab(p);
 	}
 
 	// The "menu" scene: controllers, start_variable_s and the base menu.
