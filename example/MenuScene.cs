@@ -113,8 +113,8 @@ public static class MenuScene {
 
 	// The "menu" scene: controllers, start_variable_s and the base menu.
 	public static void build(){
-		controllers();
 		new GameObject("start_variable").AddComponent<start_variable_s>();
+		controllers();
 		prefabs();
 		Object.Instantiate(base_menu, Vector3.zero, Quaternion.identity);
 	}

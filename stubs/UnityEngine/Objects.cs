@@ -36,7 +36,7 @@ public class Object {
 	public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	public static Object[] FindObjectsOfType(Type t){
 		return Engine.live_objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-			.Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>().ToArray();
+			.Where(c => t.IsInstanceOfType(c)).Cast<Object>().ToArray();
 	}
 	public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 }
