@@ -80,4 +80,91 @@ public class Enemies2Tests : System.IDisposable {
 		Assert.True(piece.position.y < at.y + 1);
 		Assert.False(errors(lines));
 	}
+
+	// Job 27: the cocoon moves to a free cell at step 2, fires a homing bullet every 350 steps that
+	// hurts the player, and at 0 hp releases three crawlers, which the roar stuns, which chase and
+	// bite the player, and which leave a death body when killed.
+	[Fact]
+	public void enemy7(){
+		GameObject c = null;
+		enemy7_cocoon_s cocoon = null;
+		var gg = Level.build("scene1", () => {
+			room();
+			c = new GameObject("cocoon") { tag = "enemy" };
+			c.transform.position = new Vector3(-3, 2.5f, 3);
+			c.AddComponent<BoxCollider>().size = new Vector3(1, 1.5f, 1);
+			c.AddComponent<pps_obj_s>();
+			cocoon = c.AddComponent<enemy7_cocoon_s>();
+			cocoon.hp = 40;
+			cocoon.mesh = child(c, "mesh");
+			cocoon.mesh2 = child(c, "mesh2");
+			cocoon.mesh2.AddComponent<Animator>();
+			cocoon.mesh2.AddComponent<enemy7_cocoon_animator_s>();
+			cocoon.eff1 = child(c, "eff1");
+			cocoon.eff2 = child(c, "eff2");
+			cocoon.eff1.AddComponent<ParticleSystem>();
+			cocoon.eff2.AddComponent<ParticleSystem>();
+			cocoon.cocoon_eff = prefab("cocoon_eff");
+			cocoon.create_eff = prefab("create_eff");
+			cocoon.blood_exp = prefab("blood_exp");
+			var b = new GameObject("bullet");
+			var bs = b.AddComponent<cocoon_bullet_s>();
+			bs.mesh = child(b, "mesh");
+			bs.bullet_exp = prefab("bullet_exp");
+			cocoon.bullet = Host.Prefab(b);
+			cocoon.enemy7 = Host.Prefab(enemy<enemy7_s, enemy7_animator_s>("crawler", Vector3.zero, new Vector3(0.5f, 0.4f, 0.5f), out _));
+		});
+		int lines = Debug.lines.Count;
+		shoot(c);   // before it has moved: ignored
+		Host.Frames(3);
+		Assert.Equal(40, cocoon.hp);
+		Vector3 p = c.transform.position;
+		Assert.Equal(new Vector2(0.5f, 0.5f), new Vector2(p.x - Mathf.Floor(p.x), p.z - Mathf.Floor(p.z)));
+		Assert.Equal(0.5f, GameObject.Find("create_eff(Clone)").transform.position.y);
+
+		var em1 = cocoon.eff1.GetComponent<ParticleSystem>().emission;
+		var em2 = cocoon.eff2.GetComponent<ParticleSystem>().emission;
+		Host.Frames(250);
+		Assert.True(em1.enabled && em2.enabled);
+		Assert.True(until(() => GameObject.Find("bullet(Clone)") != null, 100));
+		Assert.False(em1.enabled || em2.enabled);
+		var bullet = GameObject.Find("bullet(Clone)");
+		Assert.Equal(p - Vector3.up, bullet.transform.position);
+		Assert.Equal(bullet.transform, GameObject.Find("sound_cocoon_shot(Clone)").transform.parent);
+		Assert.True(until(() => gg.hp < 100, 200));
+		Assert.Equal(90, gg.hp);
+		Assert.True(bullet == null && GameObject.Find("bullet_exp(Clone)") != null);
+
+		shoot(c, 40);
+		Host.Frame();
+		Assert.True(c == null);
+		Assert.Equal(1, count("blood_exp(Clone)"));
+		Assert.Equal(1, count("sound_cocoon_pain(Clone)"));
+		var crawlers = GameObject.FindGameObjectsWithTag("enemy");
+		Assert.Equal(3, crawlers.Length);
+		Assert.All(crawlers, k => Assert.True(k.name == "enemy7" && flat(k.transform.position, p + new Vector3(0.5f, 0, 0.5f)) <= 0.75f));
+
+		Vector3 away = gg.transform.position - p;
+		roar(Quaternion.LookRotation(new Vector3(away.x, 0, away.z)).eulerAngles.y);
+		var k0 = crawlers[0];
+		Vector3 k0_at = k0.transform.position;
+		Host.Frames(45);
+		Assert.Equal("idle", state(k0));
+		Assert.True(flat(k0.transform.position, k0_at) < 0.01f);
+		Assert.True(k0.transform.position.y < 0.3f);   // its own gravity has brought it down
+		Assert.True(until(() => state(k0) == "attack", 600));
+		Assert.True(Vector3.Distance(k0.transform.position, gg.transform.position) <= 1.3f);
+		clip(k0, "attack_event2");
+		Assert.Equal(80, gg.hp);
+		clip(k0, "attack_end");
+
+		shoot(k0, 10);
+		Vector3 at = k0.transform.position;
+		Host.Frame();
+		Assert.True(k0 == null);
+		Assert.Equal(at + new Vector3(0, 0.7f, 0), GameObject.Find("enemy1_end(Clone)").transform.position);
+		Assert.Equal(2, count("blood_exp(Clone)"));
+		Assert.Equal(2, count("coin(Clone)"));
+		Assert.False(errors(lines));
+	}
 }
