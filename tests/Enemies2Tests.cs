@@ -167,4 +167,66 @@ public class Enemies2Tests : System.IDisposable {
 		Assert.Equal(2, count("coin(Clone)"));
 		Assert.False(errors(lines));
 	}
+
+	// Job 28: the wall spider runs along a wall until it has seen it long enough, leaps onto it,
+	// walks it, fires, drops back to the floor and bites; the shock stuns it only on the ground.
+	[Fact]
+	public void enemy8(){
+		GameObject e = null;
+		enemy8_s spider = null;
+		var gg = Level.build("scene3", () => {
+			room();
+			e = enemy<enemy8_s, enemy8_animator_s>("enemy8", new Vector3(4, 0.66f, 4), new Vector3(0.8f, 0.6f, 0.8f), out spider);
+			e.GetComponent<Rigidbody>().useGravity = false;
+			spider.work_layer = spider.floor_layer = 1;
+			spider.centr = child(e, "centr", 0.3f);
+			var b = new GameObject("bullet");
+			var bs = b.AddComponent<cocoon_bullet_s>();
+			bs.mesh = child(b, "mesh");
+			bs.bullet_exp = prefab("bullet_exp");
+			spider.bullet = Host.Prefab(b);
+		});
+		gg.transform.position = new Vector3(-4, 0.9f, 4);   // along the wall z = 5 from it
+		int lines = Debug.lines.Count;
+		var coll = e.GetComponent<Collider>();
+		Host.Frame();
+		roar(270);
+		Vector3 at = e.transform.position;
+		Host.Frames(45);
+		Assert.Equal("idle", state(e));
+		Assert.Equal(at, e.transform.position);
+
+		Assert.True(until(() => state(e) == "jump", 400));
+		Assert.True(coll.isTrigger);
+		clip(e, "now_jump");
+		Assert.True(until(() => state(e) == "run", 200));   // on the wall, walking it
+		Assert.True(e.transform.position.y > 1.2f && e.transform.up.y < 0.1f);
+		shoot(e);
+		e.SendMessage("shock_now", 50);
+		Host.Frames(5);   // neither pushed nor stunned up there
+		Assert.Equal(9, spider.hp);
+		Assert.Equal(Vector3.zero, e.GetComponent<Rigidbody>().velocity);
+		Assert.Equal("run", state(e));
+		Assert.True(until(() => GameObject.Find("bullet(Clone)") != null, 400));
+		Assert.True(until(() => gg.hp < 100, 200));
+		Assert.Equal(90, gg.hp);
+		Assert.True(until(() => state(e) == "jump", 400));
+		clip(e, "now_jump");
+		Assert.True(until(() => state(e) != "jump", 200));
+		Assert.Equal(0.65f, e.transform.position.y, 2);   // snapped, then a first step of the chase
+		Assert.False(coll.isTrigger);
+
+		Assert.True(until(() => state(e) == "attack", 500));
+		clip(e, "start_attack");
+		clip(e, "attack_event1");
+		Assert.Equal(80, gg.hp);
+		Assert.Equal(1, count("sound_spider_hit(Clone)"));
+		shoot(e, 9);
+		at = e.transform.position;
+		Host.Frame();
+		Assert.True(e == null);
+		Assert.Equal(at, GameObject.Find("enemy1_end(Clone)").transform.position);
+		Assert.True(count("blood_exp(Clone)") == 1 && count("coin(Clone)") == 2 && count("sound_monster_end2(Clone)") == 1);
+		Assert.False(errors(lines));
+	}
 }
