@@ -229,4 +229,126 @@ public class Enemies2Tests : System.IDisposable {
 		Assert.True(count("blood_exp(Clone)") == 1 && count("coin(Clone)") == 2 && count("sound_monster_end2(Clone)") == 1);
 		Assert.False(errors(lines));
 	}
+
+	// Job 29: the hover shooter bobs, is stunned by the shock, approaches, fires a lobbed bullet that
+	// hits the player, then flies to a free cell; at 0 hp it goes with its target.
+	[Fact]
+	public void enemy9(){
+		GameObject e = null, target = null;
+		enemy9_s shooter = null;
+		quake_log quakes = null;
+		var gg = Level.build("scene1", () => {
+			room();
+			quakes = Level.gg.gameObject.AddComponent<quake_log>();
+			e = enemy<enemy9_s, enemy9_animator_s>("enemy9", new Vector3(3, 1.2f, 3), new Vector3(0.8f, 0.8f, 0.8f), out shooter);
+			e.GetComponent<Rigidbody>().useGravity = false;
+			target = child(e, "target");
+			target.AddComponent<BoxCollider>().isTrigger = true;
+			shooter.target = target;
+			var b = new GameObject("bullet");
+			var box = b.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = Vector3.one * 0.3f;
+			b.AddComponent<Rigidbody>().isKinematic = true;
+			var bs = b.AddComponent<enemy9_bullet_s>();
+			bs.mesh = child(b, "mesh");
+			bs.exp = prefab("exp");
+			shooter.bullet = Host.Prefab(b);
+		});
+		int lines = Debug.lines.Count;
+		Host.Frame();
+		Assert.Null(target.transform.parent);
+		roar(225);
+		Vector3 at = e.transform.position;
+		Host.Frames(20);
+		Assert.Equal("idle", state(e));
+		Assert.Equal(0, flat(at, e.transform.position));
+		Assert.NotEqual(at.y, e.transform.position.y);   // bobbing
+		Host.Frames(30);
+		Assert.True(until(() => state(e) == "attack", 100));
+		Assert.True(flat(at, e.transform.position) > 0.1f);
+		Host.Frames(5);
+		clip(e, "attack_start");
+		Assert.Equal(1, count("sound_spider_hit(Clone)"));
+		var bullet = GameObject.Find("bullet(Clone)");
+		Assert.True(until(() => bullet == null, 60));
+		Assert.Equal(90, gg.hp);
+		Assert.Equal(new[] { 0.5f }, quakes.values);
+		Assert.Equal(1, count("sound_boss_bullet_exp(Clone)"));
+
+		clip(e, "attack_end");
+		Vector3 p = target.transform.position;
+		Assert.Equal(new Vector2(0.5f, 0.5f), new Vector2(p.x - Mathf.Floor(p.x), p.z - Mathf.Floor(p.z)));
+		Host.Frame();
+		Assert.Equal("run", state(e));
+		Assert.True(until(() => flat(e.transform.position, p) < 3.1f || state(e) == "attack", 300));
+
+		shoot(e);
+		Host.Frame();
+		Assert.Equal(9, shooter.hp);
+		Assert.True(e.GetComponent<Rigidbody>().velocity.z > 0);
+		shoot(e, 9);
+		at = e.transform.position;
+		Host.Frame();
+		Assert.True(e == null && target == null);
+		Assert.Equal(at, GameObject.Find("enemy1_end(Clone)").transform.position);
+		Assert.True(count("blood_exp(Clone)") == 1 && count("coin(Clone)") == 2 && count("sound_enemy9_end(Clone)") == 1);
+		Assert.False(errors(lines));
+	}
+
+	// Job 30: the charger chases, winds up after 100 sightings and charges into the player; the
+	// shock leaves it be; it dies only below 0 hp, into an explosion, pieces and coins.
+	[Fact]
+	public void enemy10(){
+		GameObject e = null;
+		enemy10_s charger = null;
+		quake_log quakes = null;
+		var gg = Level.build("scene1", () => {
+			room();
+			quakes = Level.gg.gameObject.AddComponent<quake_log>();
+			e = enemy<enemy10_s, enemy10_animator_s>("enemy10", new Vector3(3, 0.9f, 3), new Vector3(0.8f, 1.8f, 0.8f), out charger);
+			e.GetComponent<Collider>().isTrigger = true;
+			e.GetComponent<Rigidbody>().useGravity = false;
+			charger.smoke1 = child(e, "smoke1");
+			charger.smoke2 = child(e, "smoke2");
+			charger.smoke3 = child(e, "smoke3");
+			foreach (var s in new[] { charger.smoke1, charger.smoke2, charger.smoke3 }) s.AddComponent<ParticleSystem>();
+			charger.trail = prefab("trail");
+			charger.piece = prefab("piece");
+		});
+		int lines = Debug.lines.Count;
+		var smoke = charger.smoke1.GetComponent<ParticleSystem>();
+		var anim = e.transform.Find("mesh").GetComponent<Animator>();
+		Host.Frame();
+		Vector3 at = e.transform.position;
+		roar(225);
+		Host.Frames(20);
+		Assert.Equal("run", state(e));
+		Assert.True(flat(at, e.transform.position) > 0.3f);
+		Assert.True(until(() => state(e) == "attack", 100));
+
+		clip(e, "impact_now");
+		Assert.True(anim.speed == 0 && smoke.isPlaying);
+		Assert.Equal(1, count("sound_enemy10_smoke(Clone)"));
+		Host.Frames(49);
+		Assert.Equal(0.3f, anim.speed);
+		Assert.Equal(1, count("sound_impact(Clone)"));
+		Assert.True(until(() => gg.hp < 100, 10));
+		Assert.Equal(90, gg.hp);
+		Assert.True(until(() => state(e) == "run", 10));
+		Assert.True(anim.speed == 1 && !smoke.isPlaying);
+		Assert.True(count("trail(Clone)") > 0);
+		clip(e, "step");
+		Assert.Equal(0.3f, quakes.values.Last());
+
+		shoot(e, 50);
+		Host.Frame();
+		Assert.True(e != null && charger.hp == 0);   // 0 hp is not yet dead
+		shoot(e);
+		Host.Frame();
+		Assert.True(e == null);
+		Assert.True(count("exp(Clone)") == 1 && count("piece(Clone)") == 10 && count("coin(Clone)") == 2);
+		Assert.Equal(1, count("sound_exp(Clone)"));
+		Assert.False(errors(lines));
+	}
 }
