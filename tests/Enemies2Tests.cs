@@ -175,10 +175,11 @@ public class Enemies2Tests : System.IDisposable {
 		GameObject e = null;
 		enemy8_s spider = null;
 		var gg = Level.build("scene3", () => {
-			room();
+			room().my_collider.transform.GetChild(0).gameObject.layer = 9;   // walls on their own layer
 			e = enemy<enemy8_s, enemy8_animator_s>("enemy8", new Vector3(4, 0.66f, 4), new Vector3(0.8f, 0.6f, 0.8f), out spider);
 			e.GetComponent<Rigidbody>().useGravity = false;
-			spider.work_layer = spider.floor_layer = 1;
+			spider.work_layer = 1 << 9;
+			spider.floor_layer = 1;
 			spider.centr = child(e, "centr", 0.3f);
 			var b = new GameObject("bullet");
 			var bs = b.AddComponent<cocoon_bullet_s>();
