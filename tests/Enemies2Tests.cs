@@ -14,8 +14,10 @@ public class Enemies2Tests : System.IDisposable {
 	public void enemy6(){
 		GameObject e = null, box = null;
 		enemy6_s titan = null;
+		quake_log quakes = null;
 		var gg = Level.build("scene1", () => {
 			room();
+			quakes = Level.gg.gameObject.AddComponent<quake_log>();
 			e = enemy<enemy6_s, enemy6_animator_s>("enemy6", new Vector3(3, 1.5f, 3), new Vector3(1.5f, 3, 1.5f), out titan);
 			box = child(e, "target_box");
 			box.AddComponent<BoxCollider>().isTrigger = true;
@@ -75,6 +77,7 @@ public class Enemies2Tests : System.IDisposable {
 		Assert.Equal(1, count("sound_monster_end3(Clone)"));
 		var piece = body.transform.Find("part");
 		Host.Frames(202);
+		Assert.Equal(new[] { 0.5f }, quakes.values);   // at its step 70
 		Assert.Null(piece.GetComponent<Rigidbody>());
 		Assert.Null(piece.GetComponent<CharacterJoint>());
 		Assert.True(piece.position.y < at.y + 1);
