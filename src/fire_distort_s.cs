@@ -17,6 +17,6 @@ public class fire_distort_s : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		
+		rend.material.SetFloat("_BumpAmt", distort);
 	}
 }

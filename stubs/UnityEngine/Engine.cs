@@ -33,7 +33,7 @@ public static class Host {
 }
 
 internal static class Engine {
-	internal class Routine { public IEnumerator body; public float wait_until; }
+	internal class Routine { public IEnumerator body; public float wait_until; public int frame = Time.frameCount; }
 	internal static List<GameObject> scene = new List<GameObject>();
 	internal static HashSet<GameObject> kept = new HashSet<GameObject>();
 	internal static Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -131,7 +131,7 @@ internal static class Engine {
 				message(b, "Start");
 				if (!runs(b)) continue;
 			}
-			message(b, name);
+			if (name != "Start") message(b, name);
 		}
 	}
 	internal static void frame(){
@@ -144,7 +144,8 @@ internal static class Engine {
 		Physics.mouse_over();
 		list = behaviours();
 		each(list, "Update", true);
-		foreach (var b in list.Where(runs)) foreach (var r in b.routines.ToList()) step_routine(b, r);
+		// a routine started this frame resumes on the next one
+		foreach (var b in list.Where(runs)) foreach (var r in b.routines.ToList()) if (r.frame != Time.frameCount) step_routine(b, r);
 		each(behaviours(), "LateUpdate", false);
 		GUI.entries.Clear();
 		foreach (var b in behaviours()){
