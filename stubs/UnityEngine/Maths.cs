@@ -263,6 +263,6 @@ public static class Random {
 	// both ends included
 	public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
 	public static float Range(float min, float max){ return min + (max - min) * value; }
-	public static int Range(int min, int max){ return max <= min ? min : rng.Next(min, max); }
+	public static int Range(int min, int max){ return max == min ? min : max > min ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
 }
 }
