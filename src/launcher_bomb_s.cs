@@ -84,8 +84,8 @@ Destroy(gameObject);
         if (coll.tag == "pps_collider")
         {
             gg.SendMessage("camera_quake", 1.5f);
-            // coll_ray holds the last raycast; with no hit its point is the zero vector.
-            GameObject trash3 = (GameObject)Instantiate(exp, coll_ray.point, exp.transform.rotation);
+            // The explosion is placed where the rocket is: coll_ray may hold no hit here.
+            GameObject trash3 = (GameObject)Instantiate(exp, transform.position, exp.transform.rotation);
             trash3.transform.Translate(-transform.forward * 1f);
             all_enemy = GameObject.FindGameObjectsWithTag("enemy");
             for (int i = 0; i < all_enemy.Length; i++)
