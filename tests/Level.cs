@@ -6,7 +6,7 @@ using UnityEngine.PostProcessing;
 // A game level for the player, built in code. `var gg = Level.build();` loads "scene1" (or the name
 // given) with the player "gg" (gg_s) at (0, 0.9, 0) facing +z on a floor, its camera, weapons, HUD,
 // controllers and the prefabs gg_s instantiates; `extra` adds objects before Awake. Then run frames;
-// the weapon can fire once gg.change_weapon_rel > 30. Level.target(...) puts a set_damage receiver.
+// Level.shoot() fires once gg.change_weapon_rel > 30; Level.target(...) puts a set_damage receiver.
 public static class Level {
 	public static gg_s gg;
 	public static GameObject anim_mesh, fast_message, pause_set;
@@ -162,6 +162,18 @@ public static class Level {
 		gg.pause_set = Host.Prefab(pause_set);
 		gg.button_menu = Host.Prefab(MenuScene.widget<game_over_quit_s>(null, "button_menu", "Menu", 100).gameObject);
 		gg.button_restart = Host.Prefab(MenuScene.widget<button_restart_s>(null, "button_restart", "Restart", 180).gameObject);
+	}
+
+	// Holds the left button until the shot clip plays, then fires the clip's events through test_s.
+	public static void shoot(){
+		Host.Mouse(0, true);
+		Host.Frames(2);
+		Host.Mouse(0, false);
+		if (!gg.my_anim.state.StartsWith("shot")) return;
+		anim_mesh.SendMessage("start_shot");
+		Host.Frames(5);
+		anim_mesh.SendMessage("end_shot");
+		Host.Frame();
 	}
 
 	// A box the player's shots and blasts can reach: tag "enemy" by default; it counts what it gets.

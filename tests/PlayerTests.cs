@@ -1,0 +1,62 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 6-8 and 10: the player moves, looks, fires, roars and picks things up in a level (Level.cs).
+public class PlayerTests : System.IDisposable {
+	public PlayerTests(){ Host.Reset(); Random.InitState(1); }
+	public void Dispose(){ Host.Reset(); }
+
+	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }
+	// Turns the view by the mouse for one frame: yaw right and pitch up in degrees (sensitivity 0.02).
+	static void look(float yaw, float pitch){
+		Host.Axis("Mouse X", yaw / 0.36f);
+		Host.Axis("Mouse Y", pitch / 0.3f);
+		Host.Frame();
+		Host.Axis("Mouse X", 0);
+		Host.Axis("Mouse Y", 0);
+	}
+	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+	static bool shows(string text){ return MenuScene.texts().Contains(text); }
+
+	[Fact]
+	public void moving_and_looking(){
+		PlayerPrefs.SetFloat("CW4_mode", 3);
+		var gg = Level.build();
+		Host.Frames(10);
+		var cam = GameObject.Find("camera_obj").transform;
+		look(0, -500);
+		Assert.Equal(70, cam.eulerAngles.x, 2);        // looking down, held at 70
+		look(90, 1000);
+		Assert.Equal(290, cam.eulerAngles.x, 2);       // up, held at -70
+		Host.Frame();
+		Assert.Equal(90, gg.transform.eulerAngles.y, 2);
+
+		Host.Key("w", true);
+		Host.Frames(50);
+		Assert.Equal(4, gg.transform.position.x, 1);   // 2 * 2 per second along the view, by the Rigidbody
+		Assert.Equal(0, gg.transform.position.z, 2);
+		Assert.Equal(0.9f, gg.transform.position.y, 2);
+		Assert.Equal("walk", gg.my_anim.state);
+		Host.Key("left shift", true);
+		Host.Frames(50);
+		Assert.Equal(4 + 5.76f, gg.transform.position.x, 1);
+		Assert.Equal(100 - 50 * 0.015f, gg.energy, 2);
+		Assert.Equal("run", gg.my_anim.state);
+		Host.Key("left shift", false);
+
+		float x = gg.transform.position.x, energy = gg.energy;
+		press("space");
+		Assert.Equal(energy - 20, gg.energy, 0);       // the dash costs 20 on the hardest mode
+		Host.Frames(9);
+		Assert.True(gg.transform.position.x - x > 1.5f);
+		while (gg.energy > 20){ press("space"); Host.Frames(10); }
+		energy = gg.energy;
+		press("space");
+		Assert.True(gg.energy >= energy);            // refused
+		Host.Frames(5);
+		Assert.True(shows("No energy! Take a rest!"));
+		Assert.Contains(Host.Screen, e => e.texture == "aim" && e.rect.x == 640 - 36 && e.rect.width == 72);
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+	}
+}
