@@ -59,4 +59,78 @@ public class PlayerTests : System.IDisposable {
 		Assert.Contains(Host.Screen, e => e.texture == "aim" && e.rect.x == 640 - 36 && e.rect.width == 72);
 		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
 	}
+
+	[Fact]
+	public void weapons(){
+		var gg = Level.build();
+		var enemy = Level.target("enemy5", 0, 1, 4, size: 2);
+		var wall = Level.target("wall", 0, 1, -6, tag: "Untagged");
+		wall.GetComponent<BoxCollider>().size = new Vector3(10, 4, 0.2f);
+		Host.Frames(32);
+		Level.shoot();
+		Assert.Equal(10, enemy.hits);                  // ten pellets at chest height
+		look(0, 15);
+		Level.shoot();
+		Assert.Equal(30, enemy.hits);                  // above 1.3 on enemy5: each pellet hits twice
+		look(180, -15);
+		Level.shoot();
+		Assert.Equal(10, count("shotgun_hole(Clone)"));
+		Assert.Equal(0, wall.hits);
+		Level.shoot(); Level.shoot();
+		Assert.Equal(5, gg.ammo);
+
+		press("r");
+		Host.Frame();
+		Assert.Equal("reload", gg.my_anim.state);
+		Level.anim_mesh.SendMessage("show_reload_bullet");
+		Level.anim_mesh.SendMessage("end_reload");
+		Host.Frames(2);
+		Assert.Equal("reload_end", gg.my_anim.state);
+		Level.anim_mesh.SendMessage("set_end_reload");
+		Host.Frames(2);
+		Assert.Equal(9, gg.ammo);
+		Assert.Equal("idle", gg.my_anim.state);
+		Assert.True(shows("9/∞"));
+
+		press("3");
+		Assert.Equal(1, gg.curr_weapon);               // plasma not earned yet
+		gg.weapon_earned2 = gg.weapon_earned3 = 1;
+		Host.Axis("Mouse ScrollWheel", 1); Host.Frame(); Host.Axis("Mouse ScrollWheel", 0);
+		Assert.Equal(2, gg.curr_weapon);               // the minigun's slot is skipped
+		Host.Frames(32);
+		Level.shoot();
+		Assert.Equal(49, gg.ammo2);
+		Assert.Equal(1, count("plasm_bullet(Clone)"));
+		Assert.True(shows("49"));
+		gg.ammo2 = 0;
+		Level.shoot();
+		Assert.Equal(1, gg.curr_weapon);
+		Host.Frames(5);
+		Assert.True(shows("No AMMO!"));
+
+		var near = Level.target("enemy3", 1, 1, -5);
+		var far = Level.target("enemy3", 5, 1, -5);
+		var chest = Level.target("chest", -1.2f, 0.5f, -5, tag: "tag_chest");
+		press("4");
+		Host.Frames(32);
+		Level.shoot();
+		Assert.Equal(199, gg.ammo3);
+		Host.Frames(40);
+		Assert.Equal(0, count("launcher_bomb(Clone)"));
+		var exp = GameObject.Find("launcher_exp(Clone)").transform.position;
+		Assert.True(exp.z > -6 && exp.z < -4);
+		Assert.Equal(50, near.damage);
+		Assert.Equal(50, chest.damage);
+		Assert.Equal(0, far.damage);
+
+		gg.weapon_earned4 = 1;
+		press("2");
+		Host.Frames(32);
+		Host.Mouse(0, true);
+		Host.Frames(60);
+		Host.Mouse(0, false);
+		Assert.True(gg.ammo4 < 995);
+		Assert.True(count("machinegun_hole(Clone)") > 3 && count("bullet_line(Clone)") > 0);
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+	}
 }
