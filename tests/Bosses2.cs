@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Boss rooms for bosses 3 and 4 on top of Level: a room root "roomN" holding its pathfinding grid
+/// (Grid), a "room_controller" (boss_room) whose trigger the player walks into, and what the room
+/// needs (level_controller, cross, entry gate, arrow); the boss HUD ("boss_flask" with boss_hp_s,
+/// "boss_scaler", "Body_blood" 0-2); the boss with its mesh child (Animator, the relay and clip_s)
+/// and its prefabs. Build it inside Level.build's extra; enter() walks the player in.
+/// </summary>
+public static class Bosses2 {
+	public static room_controller_s room;
+	public static boss_hp_s flask;
+	public static GameObject scaler;
+
+	public static GameObject obj(string name, float x = 0, float y = 0, float z = 0, Transform parent = null){
+		var g = new GameObject(name);
+		if (parent != null) g.transform.parent = parent;
+		g.transform.localPosition = new Vector3(x, y, z);
+		return g;
+	}
+	static GameObject fx(string name){ return Host.Prefab(obj(name)); }
+	static T trigger<T>(GameObject g, Vector3 size, Vector3 center = default) where T : Component {
+		var box = g.AddComponent<BoxCollider>();
+		(box.isTrigger, box.size, box.center) = (true, size, center);
+		g.AddComponent<Rigidbody>().isKinematic = true;
+		return g.AddComponent<T>();
+	}
+
+	// A size x size room of 2-unit cells with its corner at (x, z); the trigger fills the inside.
+	static void room_at(int number, float x, float z, int size){
+		var grid = Grid.room(size, 2, Grid.ring(size));
+		grid.gameObject.name = "room" + number;
+		grid.transform.position = new Vector3(x, 0, z);
+		var rc = obj("room_controller", size, 0, size, grid.transform);
+		rc.AddComponent<MeshRenderer>();
+		var box = rc.AddComponent<BoxCollider>();
+		(box.isTrigger, box.size) = (true, new Vector3(size * 2 - 4, 4, size * 2 - 4));
+		room = rc.AddComponent<room_controller_s>();
+		room.boss_room = true;
+		room.restore_point = fx("restore_point");
+		obj("cross", size, 0, 4, grid.transform).AddComponent<cross_s>().del_eff = fx("cross_eff");
+		var gate = obj("gate", size, 0, -1, grid.transform);
+		gate.AddComponent<gate_s>();
+		obj("first_close", 0, 0, 0, gate.transform).tag = "tag_first_gate";
+		obj("arrow");
+		obj("level_controller").AddComponent<level_controller_s>();
+		flask = obj("boss_flask").AddComponent<boss_hp_s>();
+		scaler = obj("boss_scaler");
+		foreach (var n in new[] { "Body_blood", "Body_blood1", "Body_blood2" }) obj(n).AddComponent<MeshRenderer>();
+	}
+
+	// The boss root (tag "enemy", box, rigidbody without gravity) and its mesh child; the fields
+	// every boss has are filled.
+	static T boss<T, R>(string name, Vector3 at, float yaw, string clips) where T : MonoBehaviour where R : Component {
+		var g = obj(name, at.x, at.y, at.z);
+		g.tag = "enemy";
+		g.transform.rotation = Quaternion.Euler(0, yaw, 0);
+		g.AddComponent<BoxCollider>().size = new Vector3(1.5f, 2.5f, 1.5f);
+		g.AddComponent<Rigidbody>().useGravity = false;
+		dynamic b = g.AddComponent<T>();
+		b.mesh = mesh<R>(g.transform, clips);
+		b.room_controller = room.gameObject;
+		b.white = new Texture2D { name = "white" };
+		b.black = new Texture2D { name = "black" };
+		b.chapter = fx("chapter");
+		b.boss_end_eff = fx("boss_end_eff");
+		b.under_blood = fx("under_blood");
+		b.hp = 100;
+		return (T)b;
+	}
+	static GameObject mesh<R>(Transform parent, string clips) where R : Component {
+		var m = obj("mesh", 0, 0, 0, parent);
+		m.AddComponent<Animator>();
+		m.AddComponent<R>();
+		m.AddComponent<clip_s>().events = clips;
+		return m;
+	}
+
+	public static boss3_s boss3(){
+		room_at(9, -10, 10, 10);
+		var b = boss<boss3_s, boss3_animator_s>("boss3", new Vector3(0, 0, 24), 180,
+			"attack 10 impact1,attack 40 impact2,attack 70 impact3,attack 99 attack_end,jump 20 now_jump");
+		b.gameObject.AddComponent<pps_obj_s>();
+		b.boss_first_eff = fx("boss_first_eff");
+		b.my_trail = fx("trail");
+		b.bullet_pos = obj("bullet_pos", 0, 1, 1, b.transform);
+		var bullet = obj("boss3_bullet");
+		var bs = trigger<boss3_bullet_s>(bullet, Vector3.one * 0.4f);
+		(bs.mesh, bs.exp) = (obj("mesh", 0, 0, 0, bullet.transform), fx("bullet_exp"));
+		b.boss3_bullet = Host.Prefab(bullet);
+		var ray = obj("boss3_ray");   // a beam 10 high rising from under the floor
+		trigger<boss3_ray_s>(ray, new Vector3(1, 10, 1), new Vector3(0, 5, 0)).floor_eff = obj("floor_eff", 0, 0, 0, ray.transform);
+		b.ray = Host.Prefab(ray);
+		obj("centr_obj", 0, 1.88f, 20);
+		float[,] perch = { { -7, 13 }, { 7, 13 }, { -7, 27 }, { 7, 27 } };
+		for (int i = 0; i < 4; i++){
+			obj("boss3_point" + (i + 1), perch[i, 0], 0, perch[i, 1]).tag = "boss3_point";
+			obj("target" + (i + 1), perch[i, 0] * 1.2f, 4, perch[i, 1] + (i < 2 ? -1 : 1));
+		}
+		return b;
+	}
+
+	public static GameObject enter(float x, float z){
+		Level.gg.transform.position = new Vector3(x, 0.9f, z);
+		Host.Frame();
+		return room.gameObject;
+	}
+
+	// Runs frames until done() holds; false if it did not within max frames.
+	public static bool until(Func<bool> done, int max){
+		for (int i = 0; i < max; i++){
+			if (done()) return true;
+			Host.Frame();
+		}
+		return done();
+	}
+}
+
+/// <summary>
+/// Plays the animation events of the clips as Unity would: `events` lists "state frame event"
+/// entries; while the Animator is in that state, the event is sent to this object at that frame
+/// of each 100-frame loop (reaching the relay, which forwards it to the parent).
+/// </summary>
+public class clip_s : MonoBehaviour {
+	public string events = "";
+	string last;
+	int t;
+	void FixedUpdate(){
+		string s = GetComponent<Animator>().state;
+		if (s != last){ last = s; t = 0; }
+		t++;
+		foreach (var e in events.Split(',').Select(e => e.Split(' ')))
+			if (e[0] == s && t % 100 == int.Parse(e[1])) SendMessage(e[2]);
+	}
+}
