@@ -102,6 +102,54 @@ public static class Bosses2 {
 		return b;
 	}
 
+	// Boss 4 on its throne, behind its barrier, in a room with a floor of its own.
+	public static boss4_s boss4(){
+		room_at(10, 12, 112, 20);
+		obj("chapter4_terr", 32, -0.5f, 132).AddComponent<TerrainCollider>().size = new Vector3(40, 1, 40);
+		var seat = new Vector3(31.986f, 1.688f, 132.554f);
+		obj("throne_point", seat.x, seat.y, seat.z);
+		var barrier = obj("boss_barrier", seat.x, seat.y, seat.z);
+		barrier.tag = "enemy";
+		barrier.AddComponent<BoxCollider>().size = Vector3.one * 4;
+		barrier.AddComponent<MeshRenderer>();
+		barrier.AddComponent<boss_barrier_s>();
+		for (int i = 0; i < 3; i++) obj("dog_point" + (i + 1), 26 + i * 6, 0, 128 - (i % 2) * 3);
+		var b = boss<boss4_s, boss4_animator_s>("boss4", seat, 79.476f,
+			"attack 20 attack_now,attack 40 attack_end,attack_fire 50 shot_now");
+		foreach (var n in new[] { "head", "armor_part", "arm", "sword2" })
+			typeof(boss4_s).GetField(n).SetValue(b, obj(n, 0, 1, 0, b.transform));
+		b.dog = dog();
+		b.create_eff = fx("create_eff");
+		var bullet = obj("boss4_bullet");
+		bullet.AddComponent<boss4_bullet_s>().distort = obj("distort", 0, 0, 0, bullet.transform);
+		b.bullet = Host.Prefab(bullet);
+		var ball = obj("boss4_ball");
+		var bs = ball.AddComponent<boss4_ball_s>();
+		(bs.ball_distort, bs.ball_end) = (obj("distort", 0, 0, 0, ball.transform), fx("ball_end"));
+		b.ball = Host.Prefab(ball);
+		return b;
+	}
+
+	// The dog prefab: rises, runs, bites (start_attack, attack_event1, attack_end), spikes.
+	static GameObject dog(){
+		var d = obj("boss_dog");
+		d.tag = "enemy";
+		d.AddComponent<BoxCollider>().size = new Vector3(0.8f, 1, 1.2f);
+		var rb = d.AddComponent<Rigidbody>();
+		(rb.useGravity, rb.mass) = (false, 100);
+		d.AddComponent<pps_obj_s>();
+		var s = d.AddComponent<boss_dog_s>();
+		s.mesh = mesh<boss_dog_animator_s>(d.transform, "attack 1 start_attack,attack 10 attack_event1,attack 30 attack_end,spike 10 spike_now");
+		(s.blood_exp, s.coin, s.coin_need, s.coin_percent) = (fx("blood_exp"), fx("coin"), 3, 100);
+		var spike = obj("spike");
+		var ss = spike.AddComponent<boss_dog_spike_s>();
+		ss.mesh = obj("mesh", 0, 0, 0, spike.transform);
+		ss.mesh.AddComponent<MeshRenderer>();
+		(ss.spike_eff, ss.hide_mat) = (fx("spike_eff"), new Material((Shader)null) { name = "hide" });
+		s.spike = Host.Prefab(spike);
+		return Host.Prefab(d);
+	}
+
 	public static GameObject enter(float x, float z){
 		Level.gg.transform.position = new Vector3(x, 0.9f, z);
 		Host.Frame();
