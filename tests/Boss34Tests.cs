@@ -5,9 +5,11 @@ using static Bosses2;
 
 // Jobs 34-36: boss 3, boss 4 and its dogs, with the boss bar (boss_hp_s) and barrier.
 public class Boss34Tests : System.IDisposable {
-	public Boss34Tests(){ Host.Reset(); Random.InitState(1); PlayerPrefs.SetFloat("CW4_mode", 1); }
+	public Boss34Tests(){ Host.Reset(); Random.InitState(1); PlayerPrefs.SetFloat("CW4_mode", 1); from = Debug.lines.Count; }
 	public void Dispose(){ Host.Reset(); }
 
+	int from;   // this test's log lines start here
+	bool logged(string text){ return Debug.lines.Skip(from).Any(l => l.Contains(text)); }
 	static int hurt;   // hits taken by the player; it is healed after each, so it never dies
 	static bool heal(){
 		if (Level.gg.hp < 100) hurt++;
@@ -34,7 +36,7 @@ public class Boss34Tests : System.IDisposable {
 		// strikes: the lunges hurt the player; the after-images get set_anim1..3, which nothing receives
 		hurt = 0;
 		Assert.True(until(() => heal() || hurt > 1, 400));
-		Assert.Contains(Debug.lines, l => l.Contains("set_anim1 has no receiver"));
+		Assert.True(logged("set_anim1 has no receiver"));
 		Assert.True(found("trail(Clone)"));
 
 		// the leap: it walks to the nearest perch, leaps onto its target and fires volleys
@@ -70,7 +72,7 @@ public class Boss34Tests : System.IDisposable {
 		Assert.True(until(() => found("chapter(Clone)"), 800));
 		Assert.Equal(7f, PlayerPrefs.GetFloat("CW4_clear"));
 		Assert.True(until(() => Application.loadedLevelName == "chapter_select", 600));
-		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
+		Assert.False(logged("Exception"));
 	}
 
 	static GameObject[] dogs(){ return GameObject.FindGameObjectsWithTag("enemy").Where(e => e.name == "boss_dog(Clone)").ToArray(); }
@@ -130,7 +132,7 @@ public class Boss34Tests : System.IDisposable {
 		Assert.False(found("boss4_ball(Clone)"));
 		Assert.True(until(() => found("chapter(Clone)"), 800));
 		Assert.True(until(() => Application.loadedLevelName == "chapter_select", 600));
-		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
+		Assert.False(logged("Exception"));
 	}
 
 	[Fact]
@@ -171,7 +173,7 @@ public class Boss34Tests : System.IDisposable {
 		// the other two gone as well, boss 4 calls the next wave
 		Assert.True(until(wave_gone, 400));
 		Assert.True(until(() => dogs().Length == 3, 150));
-		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
+		Assert.False(logged("Exception"));
 	}
 }
 
