@@ -56,11 +56,15 @@ public class PauseDeathTests : System.IDisposable {
 		screen.blood1 = new Texture2D { name = "blood1" };
 		var light = find("gg_light").GetComponent<Light>();
 		var bar = find("hp_scaler").transform;
+		var tiles = new GameObject("hp_bar").AddComponent<MeshRenderer>().gameObject.AddComponent<hp_eff_s>();
+		tiles.size_correction = true;
+		tiles.by_this_size = bar.gameObject;
 		Host.Frames(5);
 		gg.gameObject.SendMessage("set_damage", 20);
 		Host.Frame();
 		Assert.Equal(80, gg.hp);
 		Assert.Equal(0.8f, bar.localScale.y, 3);
+		float tiling = tiles.GetComponent<Renderer>().material.GetTextureScale("_MainTex").y;
 		Assert.Contains(Host.Screen, e => e.texture == "blood_hit");
 		Assert.True(light.intensity > 4 && light.color.g < 0.2f);
 		Assert.DoesNotContain(Host.Screen, e => e.texture == "blood1");
@@ -72,6 +76,7 @@ public class PauseDeathTests : System.IDisposable {
 		Host.Frames(40);
 		Assert.Contains(Host.Screen, e => e.texture == "blood1");            // 25 hp: the low-health overlay
 		Assert.True(light.color.r > 0.9f && light.color.g < 0.1f);
+		Assert.True(tiling - tiles.GetComponent<Renderer>().material.GetTextureScale("_MainTex").y > 0.4f);   // the bar's texture follows its scale
 
 		var cam = find("camera_obj").transform;
 		var coins = find("coin_count").GetComponent<pgs>();
