@@ -133,4 +133,39 @@ public class PlayerTests : System.IDisposable {
 		Assert.True(count("machinegun_hole(Clone)") > 3 && count("bullet_line(Clone)") > 0);
 		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
 	}
+
+	[Fact]
+	public void demon_roar(){
+		var gg = Level.build();
+		var near = Level.target("enemy1", 0, 1, 4);
+		var far = Level.target("enemy1", 0, 1, -20);
+		Host.Frames(10);
+		Host.Key("w", true);
+		press("space");                                // a dash spends 10 energy
+		Host.Key("w", false);
+		Assert.True(gg.energy < 91);
+		gg.SendMessage("set_damage", 20);
+		Assert.Equal(80, gg.hp);
+
+		Host.Mouse(1, true); Host.Frame(); Host.Mouse(1, false);
+		Assert.Equal(2, gg.cry_count);
+		Assert.Null(GameObject.Find("cry3"));
+		Assert.Equal(95, gg.hp);
+		Assert.Equal(1, count("wave(Clone)"));
+		Assert.True(near.shocks == 1 && far.shocks == 1);
+		gg.SendMessage("set_damage", 30);              // the net shows: no harm
+		Assert.Equal(95, gg.hp);
+		Host.Frames(20);
+		Assert.True(gg.energy >= 100);
+		Assert.Equal(100, near.damage);
+		Assert.Equal(0, far.damage);
+		Host.Frames(85);
+		Assert.Equal(0, count("wave(Clone)"));
+		gg.SendMessage("set_damage", 5);               // the net has faded
+		Assert.Equal(90, gg.hp);
+		Host.Mouse(1, true); Host.Frame(); Host.Mouse(1, false);
+		Assert.Equal(100, gg.hp);                      // 90 + 15, held to 100
+		Assert.Equal(1, gg.cry_count);
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+	}
 }
