@@ -53,8 +53,7 @@ public static class Level {
 		else floor.AddComponent<TerrainCollider>().size = new Vector3(200, 1, 200);
 
 		var me = obj("gg", null, 0, 0.9f, 0);
-		var body = me.AddComponent<CapsuleCollider>();
-		body.height = 1.8f;
+		me.AddComponent<CapsuleCollider>().height = 1.8f;
 		me.AddComponent<Rigidbody>().freezeRotation = true;
 		gg = me.AddComponent<gg_s>();
 
@@ -67,7 +66,7 @@ public static class Level {
 		main.AddComponent<Rigidbody>().isKinematic = true;
 		main.AddComponent<camera_coll_s>();
 		var wcam = obj("weapon_camera", main.transform);
-		wcam.AddComponent<Camera>().enabled = false;
+		wcam.AddComponent<Camera>();
 		wcam.AddComponent<weapon_camera_s>();
 
 		var box = obj("weapon_box", cam.transform);

@@ -4,7 +4,7 @@ using Xunit;
 
 // Jobs 6-8 and 10: the player moves, looks, fires, roars and picks things up in a level (Level.cs).
 public class PlayerTests : System.IDisposable {
-	public PlayerTests(){ Host.Reset(); Random.InitState(1); }
+	public PlayerTests(){ Host.Reset(); Random.InitState(1); Debug.lines.Clear(); }
 	public void Dispose(){ Host.Reset(); }
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }
@@ -167,5 +167,70 @@ public class PlayerTests : System.IDisposable {
 		Assert.Equal(100, gg.hp);                      // 90 + 15, held to 100
 		Assert.Equal(1, gg.cry_count);
 		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+	}
+
+	// The rocket meets a pathfinding wall through its trigger, before its ray does: the blast is there.
+	[Fact]
+	public void rocket_trigger_explodes_at_the_rocket(){
+		var gg = Level.build();
+		var wall = Level.target("wall", 0, 1, 8, tag: "pps_collider");
+		wall.GetComponent<BoxCollider>().size = new Vector3(10, 4, 0.2f);
+		var enemy = Level.target("enemy3", 3, 1, 7);
+		gg.weapon_earned3 = 1;
+		press("4");
+		Host.Frames(32);
+		Level.shoot();
+		Host.Frames(40);
+		var exp = GameObject.Find("launcher_exp(Clone)").transform.position;
+		Assert.True(exp.z > 6 && exp.z < 8);
+		Assert.Equal(50, enemy.damage);
+	}
+
+	static GameObject pickup(string name, float z){
+		var g = new GameObject(name);
+		g.transform.position = new Vector3(0, 0.5f, z);
+		g.AddComponent<BoxCollider>().isTrigger = true;
+		new GameObject("mesh").transform.parent = g.transform;
+		return g;
+	}
+
+	[Fact]
+	public void pickups(){
+		var gg = Level.build();
+		gg.ammo3 = 195;                                // as a saved game left it
+		var ammo = pickup("ammo_launcher", 3).AddComponent<ammo_s>();
+		ammo.type = "launcher";
+		ammo.add_this = 10;
+		ammo.transform.GetChild(0).gameObject.AddComponent<ammo_mesh_s>();
+		var item = pickup("item_plasm", 6);
+		item.AddComponent<as_item_s>().fast_message = gg.fast_message;
+		item.transform.GetChild(0).gameObject.AddComponent<ammo_mesh2_s>();
+		Host.Frames(10);
+		Host.Key("w", true);
+		Host.Frames(25);
+		Assert.Equal(200, gg.ammo3);                   // up to its cap
+		Assert.Equal(0, count("ammo_launcher"));
+		Host.Frames(40);
+		Assert.Equal(0, count("item_plasm"));
+		Assert.Equal(1, gg.weapon_earned2);
+		Assert.Equal(2, gg.curr_weapon);
+		Host.Frames(5);
+		Assert.True(shows("YOU GOT THE SOUL EATER"));
+		Host.Frames(200);
+		Assert.False(shows("YOU GOT THE SOUL EATER"));
+		Assert.Equal(0, count("fast_message(Clone)"));
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+	}
+
+	// gg_s.Awake switches the weapon camera by scene and post_mode, through weapon_camera_s.
+	[Fact]
+	public void weapon_camera_by_post_mode(){
+		PlayerPrefs.SetFloat("post_mode", 0);
+		Level.build("scene4");
+		Assert.False(GameObject.Find("weapon_camera").GetComponent<Camera>().enabled);
+		PlayerPrefs.SetFloat("post_mode", 2);
+		Level.build("scene4");
+		Assert.True(GameObject.Find("weapon_camera").GetComponent<Camera>().enabled);
+		Assert.DoesNotContain(Debug.lines, l => l.Contains("activate_me"));
 	}
 }
