@@ -1,0 +1,85 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 32 and 33: bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
+public class Boss12Tests : System.IDisposable {
+	public Boss12Tests(){ Host.Reset(); Random.InitState(1); }
+	public void Dispose(){ Host.Reset(); }
+
+	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+	static float bar => GameObject.Find("boss_scaler").transform.localScale.y;
+	static string clip => GameObject.Find("music_controller").GetComponent<AudioSource>().clip.name;
+	// Runs frames until the level changes (or max frames).
+	static void until_loaded(int max){
+		for (int i = 0; i < max && Application.loadedLevelName != "chapter_select"; i++) Host.Frame();
+	}
+
+	[Fact]
+	public void boss1(){
+		PlayerPrefs.SetFloat("CW4_mode", 2);
+		room_controller_s room = null; boss1_s boss = null; boss1_column_s column = null;
+		var gg = Level.build("scene1", () => {
+			Grid.room(10, 2, Grid.ring(10));
+			room = Bosses.room();
+			boss = Bosses.boss1(room.gameObject, new Vector3(0, 0, 2.5f));
+			column = Bosses.column(new Vector3(1, 1.25f, 2.5f));
+		});
+		var anim = boss.mesh.GetComponent<Animator>();
+		var flask = GameObject.Find("boss_flask").transform;
+		Host.Frames(20);
+		Assert.Equal(Vector3.zero, flask.localPosition);   // asleep until the fight starts
+		room.start_fight = 1;                               // as the room's trigger does
+		Host.Frames(650);
+		Assert.Equal(2f, PlayerPrefs.GetFloat("CW4_clear"));
+		Assert.True(Vector3.Distance(flask.localPosition, new Vector3(0.77f, -0.14f, 0.82f)) < 0.01f);
+		Assert.True(boss.transform.position.y >= 1.25f && boss.GetComponent<Collider>().enabled);   // risen
+		Host.Frames(2);
+		Assert.Equal("attack", anim.state);                 // the player stands within 3 units
+		boss.mesh.SendMessage("attack_event1");             // the strike's clip event
+		Assert.Equal(70, gg.hp);
+		boss.mesh.SendMessage("attack_end");
+
+		// It cries 500 steps into the chase; two cries turn it to the column: shake, grab, aim, throw.
+		Host.Frames(500);
+		Assert.Equal("cry", anim.state);
+		boss.mesh.SendMessage("end_cry");
+		boss.mesh.SendMessage("end_cry");
+		Host.Frames(60);
+		Assert.Equal("shake", anim.state);
+		Assert.Equal(1, count("column_eff(Clone)"));        // on_eff started the shake effect
+		gg.transform.position = new Vector3(0, 0.9f, -6);
+		Host.Frames(450);
+		Assert.Equal("throw", anim.state);
+		Assert.Equal("hand_bone", column.transform.parent.name);
+		Assert.Equal(2, count("column_eff(Clone)"));
+		boss.mesh.SendMessage("event_throw");
+		Assert.Null(column.transform.parent);
+		Host.Frames(5);
+		Assert.Equal(0, count("colum_rock(Clone)"));        // in flight
+		Host.Frames(60);
+		Assert.True(column == null);                        // reached the player, broke up and went
+		Assert.Equal(40, gg.hp);
+		Assert.Equal(10, count("colum_rock(Clone)"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("boss1_column"));
+		boss.mesh.SendMessage("end_throw");
+		Host.Frames(300);
+		Assert.Equal(0, count("colum_rock(Clone)"));        // the rocks rested, sank and went
+
+		// Shots lower hp (50 / 18 on difficulty 2) and the bar follows.
+		for (int i = 0; i < 18; i++) boss.SendMessage("set_damage", 50f);
+		Host.Frame();
+		Assert.Equal(50, boss.hp, 0);
+		Assert.Equal(boss.hp / 100, bar, 3);
+		for (int i = 0; i < 18; i++) boss.SendMessage("set_damage", 50f);
+		Host.Frames(160);
+		Assert.Equal("end", anim.state);
+		Assert.Equal("finish_mus", clip);
+		Host.Frames(600);
+		Assert.Equal(3f, PlayerPrefs.GetFloat("CW4_clear"));
+		Assert.Equal(1, count("chapter(Clone)"));
+		until_loaded(600);
+		Assert.Equal("chapter_select", Application.loadedLevelName);
+		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception") || l.Contains("Error"));
+	}
+}
