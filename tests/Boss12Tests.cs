@@ -4,15 +4,15 @@ using Xunit;
 
 // Jobs 32 and 33: bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
 public class Boss12Tests : System.IDisposable {
-	public Boss12Tests(){ Host.Reset(); Random.InitState(1); }
+	public Boss12Tests(){ Host.Reset(); Random.InitState(1); Debug.lines.Clear(); }
 	public void Dispose(){ Host.Reset(); }
 
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static float bar => GameObject.Find("boss_scaler").transform.localScale.y;
 	static string clip => GameObject.Find("music_controller").GetComponent<AudioSource>().clip.name;
-	// Runs frames until the level changes (or max frames).
-	static void until_loaded(int max){
-		for (int i = 0; i < max && Application.loadedLevelName != "chapter_select"; i++) Host.Frame();
+	// Runs frames until done (at most max).
+	static void until(System.Func<bool> done, int max){
+		for (int i = 0; i < max && !done(); i++) Host.Frame();
 	}
 
 	[Fact]
@@ -71,14 +71,82 @@ public class Boss12Tests : System.IDisposable {
 		Host.Frame();
 		Assert.Equal(50, boss.hp, 0);
 		Assert.Equal(boss.hp / 100, bar, 3);
-		for (int i = 0; i < 18; i++) boss.SendMessage("set_damage", 50f);
+		for (int i = 0; i < 20; i++) boss.SendMessage("set_damage", 50f);
 		Host.Frames(160);
 		Assert.Equal("end", anim.state);
 		Assert.Equal("finish_mus", clip);
 		Host.Frames(600);
 		Assert.Equal(3f, PlayerPrefs.GetFloat("CW4_clear"));
 		Assert.Equal(1, count("chapter(Clone)"));
-		until_loaded(600);
+		until(() => Application.loadedLevelName == "chapter_select", 600);
+		Assert.Equal("chapter_select", Application.loadedLevelName);
+		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception") || l.Contains("Error"));
+	}
+
+	[Fact]
+	public void boss2(){
+		PlayerPrefs.SetFloat("CW4_mode", 2);
+		room_controller_s room = null; boss2_s boss = null;
+		var gg = Level.build("scene2", () => {
+			Grid.room(10, 2, Grid.ring(10)).name = "room7";
+			room = Bosses.room();
+			boss = Bosses.boss2(room.gameObject, new Vector3(0, 0, 3));
+		});
+		var anim = boss.mesh.GetComponent<Animator>();
+		var body = gg.GetComponent<Rigidbody>();
+		System.Action away = () => { gg.transform.position = new Vector3(30, 0.9f, -30); body.velocity = Vector3.zero; gg.hp = 100; };
+		Host.Frames(10);
+		room.start_fight = 1;
+		Host.Frames(500);                                   // the rise out of the ground
+		Assert.Equal(4f, PlayerPrefs.GetFloat("CW4_clear"));
+		Assert.True(GameObject.Find("boss_flask").transform.localPosition.x > 0.7f);
+		Assert.Equal(100, gg.hp);
+		Host.Frame();
+		Assert.Equal(80, gg.hp);                            // contact within 4 units
+		away();
+
+		// The leap: a volley of 20 spikes at the player; one that meets the player hurts.
+		Host.Frames(164);
+		var spikes = Object.FindObjectsOfType<boss2_bullet_s>();
+		Assert.Equal(20, spikes.Length);
+		until(() => spikes.Any(b => b != null && b.transform.position.y < 4), 200);
+		var spike = spikes.First(b => b != null && b.transform.position.y < 4).transform;
+		var ahead = spike.forward * ((spike.position.y - 0.9f) / -spike.forward.y);
+		gg.transform.position = spike.position + ahead;    // stands where it comes down
+		until(() => spike == null, 20);
+		Assert.True(spike == null && gg.hp <= 80);
+		away();
+
+		// Under the ground it chases; passing under the player hurts.
+		until(() => boss.transform.position.y < -3.4f, 200);
+		Host.Frames(10);
+		gg.transform.position = new Vector3(boss.transform.position.x, 0.9f, boss.transform.position.z);
+		Host.Frame();
+		Assert.Equal(80, gg.hp);
+		away();
+
+		// Hits lower hp and the bar, but outside the roll it cannot die.
+		boss.SendMessage("set_damage", 130f);
+		Host.Frame();
+		Assert.Equal(90, boss.hp, 3);
+		Assert.Equal(0.9f, bar, 3);
+		boss.SendMessage("set_damage", 5000f);
+		Host.Frame();
+		Assert.Equal(1, boss.hp);
+		until(() => anim.state == "roll", 1200);
+		Host.Frames(60);
+		boss.SendMessage("set_damage", 50f);
+		Host.Frame();
+		Assert.True(boss == null);                          // handed over to boss2_end_s
+		Assert.Equal(5f, PlayerPrefs.GetFloat("CW4_clear"));
+		Assert.Equal(1, count("boss2_end(Clone)"));
+		Assert.Equal(15, count("boss2_piece(Clone)"));
+		Host.Frames(150);
+		Assert.Equal("finish_mus", clip);
+		Host.Frames(800);
+		Assert.Equal(1, count("chapter(Clone)"));
+		Assert.Equal(0, count("boss2_piece(Clone)"));       // the debris flew, rested, sank and went
+		until(() => Application.loadedLevelName == "chapter_select", 600);
 		Assert.Equal("chapter_select", Application.loadedLevelName);
 		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception") || l.Contains("Error"));
 	}
