@@ -1,0 +1,61 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 13 and 14: a level's chain of rooms (Rooms.cs) with the player (Level.cs), and loading a checkpoint.
+public class RoomTests : System.IDisposable {
+	public RoomTests(){ Host.Reset(); Random.InitState(1); }
+	public void Dispose(){ Host.Reset(); }
+
+	// Two rooms; each spawns two of type 0 and one of type 1, at most one of each at a time.
+	static gg_s level(){ return Level.build("scene1", () => Rooms.build(2, new[] { 2, 1 }, new[] { 1, 1 })); }
+	static GameObject[] enemies(){ return GameObject.FindGameObjectsWithTag("enemy"); }
+	static void kill_all(){ foreach (var e in enemies()) Object.Destroy(e); }
+	static void no_exceptions(int from){ Assert.DoesNotContain(Debug.lines.Skip(from), l => l.Contains("Exception")); }
+
+	[Fact]
+	public void rooms_and_checkpoints(){
+		int line = Debug.lines.Count;
+		PlayerPrefs.SetFloat("CW4_mode", 2);
+		var gg = level();
+		Host.Frames(3);
+		Assert.True(GameObject.Find("room0") != null && GameObject.Find("room1") == null);
+
+		// Room 0: its waves come at its enemy points; the exit opens once the last one is cleared.
+		gg.transform.position = new Vector3(0, 0.9f, 10);
+		Host.Frames(12);
+		var wave = enemies().OrderBy(e => e.name).ToArray();
+		Assert.Equal(new[] { "enemy0", "enemy1" }, wave.Select(e => e.name));
+		Assert.All(wave, e => Assert.True(e.transform.position.z == 13 && System.Math.Abs(e.transform.position.x) == 3 && e.transform.position.y == 0.5f));
+		kill_all();
+		Host.Frames(13);   // one tick still goes by on the old count before the next wave
+		Assert.Equal("enemy0", enemies().Single().name);
+		Assert.True(GameObject.Find("second").transform.position.y == 1.3f && GameObject.Find("room1") == null);
+		kill_all();
+		Host.Frames(63);
+		Assert.Equal(3.5f, GameObject.Find("second").transform.position.y, 1);
+		Assert.Equal(3.5f, GameObject.Find("first_close").transform.position.y, 1);
+		var arrow = GameObject.Find("arrow").transform;
+		var cross = GameObject.Find("cross").transform;
+		Assert.True(cross.root.name == "room1" && GameObject.Find("room0") != null);
+		Assert.True(Vector3.Angle(-arrow.up, cross.position - arrow.position) < 1);
+
+		// Room 1: the checkpoint, the heal (difficulty 2: 50 hp and a roar charge), the entry gate shuts.
+		gg.hp = 40; gg.cry_count = 1; gg.ammo = 4; gg.ammo2 = 20; gg.weapon_earned2 = 1; gg.energy = 10;
+		GameObject.Find("coin_count").GetComponent<coin_count_s>().count = 42;
+		gg.transform.position = new Vector3(0, 0.9f, 30);
+		Host.Frames(2);
+		Assert.True(gg.hp == 90 && gg.cry_count == 2 && gg.energy == 100);
+		Assert.Equal(new float[] { 1, 0, 0.9f, 28, 4, 20, 200, 999, 0, 1, 0, 0, 42, 1, 1 },
+			new[] { "room_for_load", "x", "y", "z", "ammo1", "ammo2", "ammo3", "ammo4", "weapon_earned1", "weapon_earned2",
+				"weapon_earned3", "weapon_earned4", "souls", "cry", "save" }.Select(k => PlayerPrefs.GetFloat("CW4_" + k)));
+		Assert.Equal("scene1", PlayerPrefs.GetString("CW4_scene"));
+		Assert.False(arrow.gameObject.activeSelf);
+		Host.Frames(40);
+		Assert.Equal(1.3f, GameObject.Find("first_close").transform.position.y, 1);
+		Assert.True(GameObject.Find("room0") == null && GameObject.Find("cross") == null);
+		Assert.All(enemies(), e => Assert.Equal(33, e.transform.position.z));
+		Assert.Equal(2, enemies().Length);
+		no_exceptions(line);
+	}
+}
