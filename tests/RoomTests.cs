@@ -58,4 +58,45 @@ public class RoomTests : System.IDisposable {
 		Assert.Equal(2, enemies().Length);
 		no_exceptions(line);
 	}
+
+	// The player stands restored at the room 1 checkpoint that the prefs hold, with only room 1 shown.
+	static void restored(){
+		var gg = Level.gg;
+		Assert.True(gg.transform.position.x == 0 && gg.transform.position.z == 28);
+		Assert.True(GameObject.Find("room0") == null && GameObject.Find("room1") != null);
+		Assert.True(gg.ammo == 4 && gg.ammo2 == 20 && gg.ammo3 == 7 && gg.ammo4 == 300 && gg.cry_count == 1);
+		Assert.True(gg.weapon_earned1 == 0 && gg.weapon_earned2 == 1 && gg.weapon_earned3 == 0 && gg.weapon_earned4 == 1);
+		Assert.Equal(42, GameObject.Find("coin_count").GetComponent<coin_count_s>().count);
+		Assert.True(PlayerPrefs.GetFloat("CW4_now_loading") == 0 && PlayerPrefs.GetFloat("CW4_again") == 0);
+	}
+
+	[Fact]
+	public void load_and_continue(){
+		int line = Debug.lines.Count;
+		PlayerPrefs.SetString("CW4_scene", "scene1");
+		foreach (var (key, value) in new[] { ("room_for_load", 1f), ("x", 0), ("y", 0.9f), ("z", 28), ("ammo1", 4), ("ammo2", 20),
+				("ammo3", 7), ("ammo4", 300), ("weapon_earned2", 1), ("weapon_earned4", 1), ("souls", 42), ("cry", 1) })
+			PlayerPrefs.SetFloat("CW4_" + key, value);
+		var gg = level();   // not loading: a fresh start in room 0
+		Host.Frames(2);
+		Assert.True(gg.transform.position.z == 0 && gg.cry_count == 3 && GameObject.Find("room1") == null);
+
+		var load = MenuScene.widget<load_game_s>(null, "load", "Load", 0).gameObject;
+		Host.Frames(10);   // its entry animation, before it takes clicks
+		MenuScene.click(load);
+		Host.Frames(2);
+		Assert.NotSame(gg, Level.gg);
+		restored();
+
+		// Dead: the Restart button that gg_s puts up loads the checkpoint again.
+		Level.gg.hp = 0; Level.gg.ammo = 1;
+		GameObject.Find("coin_count").GetComponent<coin_count_s>().count = 0;
+		Host.Frames(105);
+		gg = Level.gg;
+		MenuScene.click(GameObject.Find("button_restart(Clone)"));
+		Host.Frames(2);
+		Assert.NotSame(gg, Level.gg);
+		restored();
+		no_exceptions(line);
+	}
 }
