@@ -75,7 +75,6 @@ public class boss1_column_s : MonoBehaviour
 	void  break_up()
 	{
 		throw_now = 0;
-		gg.SendMessage("camera_quake",1f);
 		for (i = 0; i < 10; i++)
 		{
 			Instantiate(colum_rock,transform.position,Quaternion.Euler(0,0,0));

@@ -43,7 +43,7 @@ internal static class Engine {
 
 	internal static void reset(bool keep_prefs){
 		scene.Clear(); kept.Clear(); builders.Clear(); doomed.Clear(); awake_queue = null; level_to_load = null;
-		Time.reset(); Input.reset(); GUI.reset(); Physics.reset(); Screen.reset();
+		Time.reset(); Input.reset(); Debug.lines.Clear(); GUI.reset(); Physics.reset(); Screen.reset();
 		Application.reset(); AudioListener.volume = 1; QualitySettings.reset(); Resources.reset();
 		if (!keep_prefs) PlayerPrefs.reset(); else PlayerPrefs.reload();
 	}
