@@ -4,15 +4,15 @@ using UnityEngine;
 
 // Enemies 1 to 5 in a room, built in code as their prefabs would hold them. `Enemies.room(extra)` is
 // Level's scene with a release-mode 12 x 12 grid (cells of 1, walled ring) centred on the player at
-// the origin. `Enemies.make<T>(n, x, z, relay, foot)` adds enemy n as room_controller_s names it
+// the origin, with the `blocked` cells. `Enemies.make<T>(n, x, z, relay, foot)` adds enemy n as room_controller_s names it
 // ("enemyN", tag "enemy"): a box collider whose bottom is `foot` under the pivot, a Rigidbody,
 // pps_obj_s (not the worm, whose box is a trigger on a kinematic body), T, and a "mesh" child with
 // the Animator and the relay; its death body (enemy_end_s over a part with a Rigidbody and a
 // CharacterJoint), blood and 2 coins at 100%.
 public static class Enemies {
-	public static gg_s room(Action extra){
+	public static gg_s room(Action extra, params Vector2[] blocked){
 		return Level.build("scene1", () => {
-			Grid.room(12, 1, Grid.ring(12)).transform.position = new Vector3(-6, 0, -6);
+			Grid.room(12, 1, Grid.ring(12, blocked)).transform.position = new Vector3(-6, 0, -6);
 			extra();
 		});
 	}

@@ -12,13 +12,15 @@ public class Enemies1to5Tests : System.IDisposable {
 		Assert.DoesNotContain(Debug.lines.Skip(from), l => l.Contains("Exception") || l.Contains("Error"));
 	}
 
-	// Shocked, it idles 50 steps; then it chases and attacks; its clip's events hurt the player;
+	// Shocked, it idles 50 steps; then it chases round a wall and attacks; its clip's events hurt the player;
 	// a hit staggers it and knocks it back along the camera; at 0 hp it leaves its body, blood and
 	// coins. The body keeps its ragdoll 200 steps, freezes at 201, sinks and goes at 250.
 	[Fact]
 	public void enemy1(){
 		enemy1_s e = null;
-		var gg = room(() => e = make<enemy1_s>(1, 0, 4.5f, typeof(enemy1_animator_s)));
+		// a wall of cells between it and the player: x -3..4, z 2..3
+		var gg = room(() => e = make<enemy1_s>(1, 0, 4.5f, typeof(enemy1_animator_s)),
+			Enumerable.Range(3, 7).Select(x => new Vector2(x, 8)).ToArray());
 		int lines = Debug.lines.Count;
 		Vector3 start = e.transform.position;
 		shock();
@@ -26,7 +28,14 @@ public class Enemies1to5Tests : System.IDisposable {
 		Assert.Equal(start, e.transform.position);
 		Assert.Equal("idle", state(e));
 
-		until(() => state(e) == "attack", 400);
+		float side = 0;
+		until(() => {
+			Vector3 p = e.transform.position;
+			side = Mathf.Max(side, p.x);
+			Assert.False(p.x > -3 && p.x < 4 && p.z > 2 && p.z < 3, "in the wall at " + p);
+			return state(e) == "attack";
+		}, 600);
+		Assert.True(side > 4);
 		Assert.InRange(dist(e, gg), 1.2f, 1.3f);
 		clip(e, "attack_start");
 		clip(e, "attack_event1");
@@ -70,9 +79,11 @@ public class Enemies1to5Tests : System.IDisposable {
 		});
 		int lines = Debug.lines.Count;
 		Host.Frames(10);
-		var p = new Vector3[3];
-		for (int i = 0; i < 3; i++){ p[i] = e.transform.position; Host.Frame(); }
-		Assert.Equal(0.001f, Vector3.Distance(p[2], e.transform.position) - Vector3.Distance(p[1], p[2]), 4);
+		Vector3 a = e.transform.position;
+		Host.Frame();
+		Vector3 b = e.transform.position;
+		Host.Frame();
+		Assert.Equal(0.001f, Vector3.Distance(b, e.transform.position) - Vector3.Distance(a, b), 4);
 
 		until(() => state(e) == "attack", 400);
 		Assert.InRange(dist(e, gg), 1.4f, 1.5f);
@@ -101,7 +112,8 @@ public class Enemies1to5Tests : System.IDisposable {
 	}
 
 	// enemy3 chases while it sees the player; at 50 steps of sight it starts its jump and waits for
-	// the clip's start_up (a shock then is ignored), arcs onto the player, lands at 0.6 and attacks.
+	// the clip's start_up (a shock then is ignored), arcs onto the player, lands at 0.6 and attacks;
+	// a hit then staggers it and a shock stuns it.
 	[Fact]
 	public void enemy3(){
 		enemy3_s e = null;
@@ -130,6 +142,9 @@ public class Enemies1to5Tests : System.IDisposable {
 		hit(e);
 		Host.Frame();
 		Assert.Equal("get_hit", state(e));
+		shock();
+		Host.Frame();
+		Assert.Equal("idle", state(e));
 		for (int i = 0; i < 9; i++) hit(e);
 		Host.Frame();
 		Assert.True(e == null);
@@ -190,7 +205,7 @@ public class Enemies1to5Tests : System.IDisposable {
 	}
 
 	// enemy5 throws a spike at the player after over 100 steps of sight; the spike flies to the
-	// player and hurts it; a hit staggers enemy5 and knocks it back; its death shakes the camera.
+	// player and hurts it, or sticks in a wall and fades; a hit staggers enemy5 and knocks it back; its death shakes the camera.
 	[Fact]
 	public void enemy5(){
 		enemy5_s e = null;
@@ -211,6 +226,19 @@ public class Enemies1to5Tests : System.IDisposable {
 		clip(e, "attack_event1");
 		var s = GameObject.Find("spike(Clone)");
 		until(() => s == null, 100);
+		Assert.Equal(90, gg.hp);
+		// a wall (layer 14) between them: the next spike sticks in it, fades out and goes
+		var rock = new GameObject("rock") { layer = 14 };
+		rock.transform.position = (e.transform.position + gg.transform.position) / 2;
+		rock.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.2f);
+		clip(e, "attack_event2");
+		s = GameObject.Find("spike(Clone)");
+		Host.Frames(3);
+		Vector3 stuck = s.transform.position;
+		Host.Frames(50);
+		Assert.Equal(stuck, s.transform.position);
+		Assert.True(s.GetComponentInChildren<Renderer>().material.color.a < 0.6f);
+		Assert.InRange(until(() => s == null, 100), 40, 60);
 		Assert.Equal(90, gg.hp);
 		clip(e, "attack_end");
 
