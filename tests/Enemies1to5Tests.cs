@@ -12,9 +12,9 @@ public class Enemies1to5Tests : System.IDisposable {
 		Assert.DoesNotContain(Debug.lines.Skip(from), l => l.Contains("Exception") || l.Contains("Error"));
 	}
 
-	// Shocked, it idles 50 steps; then it chases round a wall and attacks; its clip's events hurt the player;
-	// a hit staggers it and knocks it back along the camera; at 0 hp it leaves its body, blood and
-	// coins. The body keeps its ragdoll 200 steps, freezes at 201, sinks and goes at 250.
+	// Shocked, it idles 50 steps; then it chases round a wall (a grid path) and attacks; its clip's
+	// events hurt the player; a hit staggers it and knocks it back along the camera; at 0 hp it
+	// leaves its body, blood and coins. The body keeps its ragdoll 200 steps, freezes at 201, sinks and goes at 250.
 	[Fact]
 	public void enemy1(){
 		enemy1_s e = null;
@@ -205,7 +205,7 @@ public class Enemies1to5Tests : System.IDisposable {
 	}
 
 	// enemy5 throws a spike at the player after over 100 steps of sight; the spike flies to the
-	// player and hurts it, or sticks in a wall and fades; a hit staggers enemy5 and knocks it back; its death shakes the camera.
+	// player and hurts it, or sticks in a wall and fades; a hit staggers enemy5 and knocks it back.
 	[Fact]
 	public void enemy5(){
 		enemy5_s e = null;
