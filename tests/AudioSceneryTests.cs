@@ -2,9 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 18 and 20: music and sound by scene and message, and the menu's scenery.
-public class AudioSceneryTests : System.IDisposable {
-	public AudioSceneryTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class AudioSceneryTests : SceneTest {
 
 	static AudioSource music(){ return GameObject.Find("music_controller").GetComponent<AudioSource>(); }
 	static void send(string message){ GameObject.Find("music_controller").SendMessage(message); }

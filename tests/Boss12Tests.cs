@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 32 and 33: bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
-public class Boss12Tests : System.IDisposable {
-	public Boss12Tests(){ Host.Reset(); Random.InitState(1); Debug.lines.Clear(); }
-	public void Dispose(){ Host.Reset(); }
+public class Boss12Tests : SceneTest {
 
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static float bar => GameObject.Find("boss_scaler").transform.localScale.y;

@@ -4,9 +4,8 @@ using Xunit;
 using static Bosses2;
 
 // Jobs 34-36: boss 3, boss 4 and its dogs, with the boss bar (boss_hp_s) and barrier.
-public class Boss34Tests : System.IDisposable {
-	public Boss34Tests(){ Host.Reset(); Random.InitState(1); PlayerPrefs.SetFloat("CW4_mode", 1); from = Debug.lines.Count; }
-	public void Dispose(){ Host.Reset(); }
+public class Boss34Tests : SceneTest {
+	public Boss34Tests(){ PlayerPrefs.SetFloat("CW4_mode", 1); from = Debug.lines.Count; }
 
 	int from;   // this test's log lines start here
 	bool logged(string text){ return Debug.lines.Skip(from).Any(l => l.Contains(text)); }

@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 31: the debug spawner enemy_test_s.
-public class DebugSpawnerTests : System.IDisposable {
-	public DebugSpawnerTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class DebugSpawnerTests : SceneTest {
 
 	static void press(string digit){
 		Host.Key(digit, true);

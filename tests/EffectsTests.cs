@@ -1,4 +1,3 @@
-using IDisposable = System.IDisposable;
 using ArgumentException = System.ArgumentException;
 using Action = System.Action;
 using System.Collections.Generic;
@@ -8,9 +7,7 @@ using UnityEngine.PostProcessing;
 using Xunit;
 
 // Jobs 37 (effects) and 38 (third-party parts), through the frames the stand-in runs.
-public class EffectsTests : IDisposable {
-	public EffectsTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class EffectsTests : SceneTest {
 
 	// An object at (x, 0, 0) with script T; a script with a `mesh` field gets a child with a renderer.
 	static T make<T>(float x, System.Action<T> set = null) where T : MonoBehaviour {

@@ -4,9 +4,7 @@ using Xunit;
 using static Enemies;
 
 // Jobs 21-25: enemies 1 to 5, each in a room with the player and a release-mode grid.
-public class Enemies1to5Tests : System.IDisposable {
-	public Enemies1to5Tests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class Enemies1to5Tests : SceneTest {
 
 	static void no_faults(int from){
 		Assert.DoesNotContain(Debug.lines.Skip(from), l => l.Contains("Exception") || l.Contains("Error"));

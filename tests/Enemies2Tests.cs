@@ -4,9 +4,7 @@ using Xunit;
 using static Enemies2;
 
 // Jobs 26-30: enemies 6 to 10 in a room with the player.
-public class Enemies2Tests : System.IDisposable {
-	public Enemies2Tests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class Enemies2Tests : SceneTest {
 
 	// Job 26: the titan roams free cells; the first hit makes it roar and charge; its clip events
 	// hurt the player; the roar's shock leaves it be; at 0 hp it leaves its death body, which sinks.

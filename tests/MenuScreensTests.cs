@@ -4,9 +4,7 @@ using Xunit;
 
 // Jobs 2, 3 and 4: the overwrite question and difficulty, the options panel and chapter select,
 // through real clicks, drags and keys on their widgets.
-public class MenuScreensTests : System.IDisposable {
-	public MenuScreensTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class MenuScreensTests : SceneTest {
 
 	static void load(string level, System.Action build){
 		Host.RegisterScene(level, build);

@@ -2,9 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 1: the main menu, through real clicks on its pgs widgets.
-public class MenuTests : System.IDisposable {
-	public MenuTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class MenuTests : SceneTest {
 
 	static void open_menu(){
 		Host.RegisterScene("menu", MenuScene.build);

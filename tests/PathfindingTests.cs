@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 19: the pathfinding grid (grid_creator_s, pps_obj_s, cell_s).
-public class PathfindingTests : System.IDisposable {
-	public PathfindingTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class PathfindingTests : SceneTest {
 
 	// Stands in for an enemy: tells its pps_obj_s to walk to the target each step.
 	class walker : MonoBehaviour {

@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 5 and 9: the pause menu, and the player's hits and death, in a level (Level.cs).
-public class PauseDeathTests : System.IDisposable {
-	public PauseDeathTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class PauseDeathTests : SceneTest {
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }

@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 6-8 and 10: the player moves, looks, fires, roars and picks things up in a level (Level.cs).
-public class PlayerTests : System.IDisposable {
-	public PlayerTests(){ Host.Reset(); Random.InitState(1); Debug.lines.Clear(); }
-	public void Dispose(){ Host.Reset(); }
+public class PlayerTests : SceneTest {
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }
 	// Turns the view by the mouse for one frame: yaw right and pitch up in degrees (sensitivity 0.02).

@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 13 and 14: a level's chain of rooms (Rooms.cs) with the player (Level.cs), and loading a checkpoint.
-public class RoomTests : System.IDisposable {
-	public RoomTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class RoomTests : SceneTest {
 
 	// Two rooms; each spawns two of type 0 and one of type 1, at most one of each at a time.
 	static gg_s level(){ return Level.build("scene1", () => Rooms.build(2, new[] { 2, 1 }, new[] { 1, 1 })); }

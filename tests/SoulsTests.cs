@@ -3,9 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 11 and 12: chests, souls and the keepers, in a level (Level.cs).
-public class SoulsTests : System.IDisposable {
-	public SoulsTests(){ Host.Reset(); Random.InitState(1); }
-	public void Dispose(){ Host.Reset(); }
+public class SoulsTests : SceneTest {
 
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static bool shows(string text){ return Host.Screen.Any(e => e.text != null && e.text.Contains(text)); }
