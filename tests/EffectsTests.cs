@@ -84,14 +84,14 @@ public class EffectsTests : SceneTest {
 			if (frame == 3) Assert.True(Quaternion.Angle(rot.transform.rotation, Quaternion.Euler(10, 10, 10) * Quaternion.Euler(10, 10, 10) * Quaternion.Euler(10, 10, 10)) < 0.01f);
 			if (frame == 4) Assert.Equal(0.7f - 4 * 0.08f, mat(bullet).GetColor("_TintColor").a, 3);
 			if (frame == 10){
-				Assert.Equal(50 * Mathf.Pow(0.9f, 10), mat(distort).GetFloat("_BumpAmt"), 3);   // the fade reaches the material
+				Assert.Equal(50 * (float)System.Math.Pow(0.9f, 10), mat(distort).GetFloat("_BumpAmt"), 3);   // the fade reaches the material
 				Assert.Equal(10 * Vector3.Distance(start, step1), Vector3.Distance(start, distort.transform.position), 3);
 				Assert.Equal(0.9f, light.GetComponent<Light>().intensity, 3);
 			}
 			if (frame == 30) Assert.Equal(10, clones("distort_sphere_s"));   // one every third step
 			if (frame == 100){
 				Assert.Equal(1, mat(hole).GetColor("_Color").a);
-				Assert.Equal(10 - 9 * Mathf.Pow(0.9975f, 100), blood.transform.localScale.x, 3);
+				Assert.Equal(10 - 9 * (float)System.Math.Pow(0.9975f, 100), blood.transform.localScale.x, 3);
 			}
 			if (frame == 110) Assert.Equal(0.7f, mat(hole).GetColor("_Color").a, 3);
 			if (frame == 111) body_rot = body.transform.rotation;

@@ -29,7 +29,7 @@ public class Enemies1to5Tests : SceneTest {
 		float side = 0;
 		until(() => {
 			Vector3 p = e.transform.position;
-			side = Mathf.Max(side, p.x);
+			side = System.Math.Max(side, p.x);
 			Assert.False(p.x > -3 && p.x < 4 && p.z > 2 && p.z < 3, "in the wall at " + p);
 			return state(e) == "attack";
 		}, 600);
@@ -127,7 +127,7 @@ public class Enemies1to5Tests : SceneTest {
 
 		clip(e, "start_up");
 		float top = 0;
-		until(() => (top = Mathf.Max(top, e.transform.position.y)) > 1.5f && e.transform.position.y < 0.601f, 100);
+		until(() => (top = System.Math.Max(top, e.transform.position.y)) > 1.5f && e.transform.position.y < 0.601f, 100);
 		Assert.Equal(0.6f, e.transform.position.y, 3);
 		e.GetComponent<Rigidbody>().velocity = Vector3.zero;   // the floor's friction, which the stand-in lacks
 		Host.Frame();
@@ -182,7 +182,7 @@ public class Enemies1to5Tests : SceneTest {
 		Host.Frame();
 		Assert.False(eff.activeSelf);
 		float top = 0;
-		until(() => (top = Mathf.Max(top, e.transform.position.y)) > 1 && e.transform.position.y < 1, 200);
+		until(() => (top = System.Math.Max(top, e.transform.position.y)) > 1 && e.transform.position.y < 1, 200);
 		gg.transform.position = e.transform.position + new Vector3(0, 1, 0);   // the player walks under it
 		until(() => count("hole(Clone)") == 2, 50);
 		Assert.Equal(-0.2f, e.transform.position.y, 4);

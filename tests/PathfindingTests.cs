@@ -65,7 +65,7 @@ public class PathfindingTests : SceneTest {
 			Host.Frame();
 			Vector3 p = agent.transform.position;
 			if (p.x > 3.9f && p.x < 5.1f) Assert.True(p.z > 5.9f, "in the wall at " + p);
-			top = Mathf.Max(top, p.z);
+			top = System.Math.Max(top, p.z);
 		}
 		Assert.True(Vector3.Distance(agent.transform.position, target.transform.position) <= 0.75f);
 		Assert.True(top > 6);

@@ -6,10 +6,6 @@ public class PropertyAttribute : Attribute {}
 [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute {}
 [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute {}
 [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header){} }
-[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tip){} }
-[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max){} }
-[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute {}
-[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu){} }
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public class RequireComponent : Attribute {
 	public Type m_Type0, m_Type1;

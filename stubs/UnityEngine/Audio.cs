@@ -30,8 +30,5 @@ public class Animator : Behaviour {
 	public void CrossFadeInFixedTime(string name, float t){ state = name; }
 	public void SetFloat(string name, float v){ parameters[name] = v; }
 	public float GetFloat(string name){ return parameters.TryGetValue(name, out var v) ? (float)v : 0; }
-	public void SetBool(string name, bool v){ parameters[name] = v; }
-	public bool GetBool(string name){ return parameters.TryGetValue(name, out var v) && (bool)v; }
-	public void SetTrigger(string name){ parameters[name] = true; }
 }
 }

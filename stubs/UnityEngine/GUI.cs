@@ -10,7 +10,6 @@ public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 public class GUIStyleState {
 	public Color textColor = Color.black;
-	public Texture2D background;
 }
 
 public class GUIStyle {

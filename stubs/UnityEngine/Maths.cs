@@ -32,7 +32,6 @@ public struct Vector3 {
 	public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-	public void Normalize(){ this = normalized; }
 	public float this[int i] {
 		get { return i == 0 ? x : i == 1 ? y : z; }
 		set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
@@ -166,26 +165,14 @@ public static class Mathf {
 	public static int Abs(int v){ return Math.Abs(v); }
 	public static float Sin(float v){ return (float)Math.Sin(v); }
 	public static float Cos(float v){ return (float)Math.Cos(v); }
-	public static float Atan(float v){ return (float)Math.Atan(v); }
 	public static float Atan2(float y, float x){ return (float)Math.Atan2(y, x); }
-	public static float Sqrt(float v){ return (float)Math.Sqrt(v); }
-	public static float Pow(float a, float b){ return (float)Math.Pow(a, b); }
 	public static float Ceil(float v){ return (float)Math.Ceiling(v); }
 	public static float Floor(float v){ return (float)Math.Floor(v); }
 	public static float Round(float v){ return (float)Math.Round(v, MidpointRounding.ToEven); }
-	public static int RoundToInt(float v){ return (int)Math.Round(v, MidpointRounding.ToEven); }
-	public static int FloorToInt(float v){ return (int)Math.Floor(v); }
-	public static int CeilToInt(float v){ return (int)Math.Ceiling(v); }
-	public static float Min(float a, float b){ return a < b ? a : b; }
-	public static float Max(float a, float b){ return a > b ? a : b; }
-	public static int Min(int a, int b){ return a < b ? a : b; }
-	public static int Max(int a, int b){ return a > b ? a : b; }
-	public static float Sign(float v){ return v >= 0 ? 1 : -1; }
 	public static float Clamp(float v, float min, float max){ return v < min ? min : v > max ? max : v; }
 	public static int Clamp(int v, int min, int max){ return v < min ? min : v > max ? max : v; }
 	public static float Clamp01(float v){ return Clamp(v, 0, 1); }
 	public static float Lerp(float a, float b, float t){ return a + (b - a) * Clamp01(t); }
-	public static float MoveTowards(float a, float b, float d){ return Math.Abs(b - a) <= d ? b : a + Math.Sign(b - a) * d; }
 }
 
 public struct Color {
@@ -195,7 +182,6 @@ public struct Color {
 	public static Color white => new Color(1, 1, 1, 1);
 	public static Color black => new Color(0, 0, 0, 1);
 	public static Color red => new Color(1, 0, 0, 1);
-	public static Color green => new Color(0, 1, 0, 1);
 	public static Color blue => new Color(0, 0, 1, 1);
 	public static Color clear => new Color(0, 0, 0, 0);
 	public static Color Lerp(Color a, Color b, float t){
@@ -213,10 +199,6 @@ public struct Color {
 public struct Rect {
 	public float x, y, width, height;
 	public Rect(float x, float y, float width, float height){ this.x = x; this.y = y; this.width = width; this.height = height; }
-	public float xMin => x;
-	public float yMin => y;
-	public float xMax => x + width;
-	public float yMax => y + height;
 	public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 	public override string ToString(){ return $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})"; }
 }

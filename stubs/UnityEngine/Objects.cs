@@ -25,7 +25,6 @@ public class Object {
 
 	public static void Destroy(Object o){ Engine.destroy(o, 0); }
 	public static void Destroy(Object o, float t){ Engine.destroy(o, t); }
-	public static void DestroyImmediate(Object o){ Engine.destroy_now(o); }
 	public static void DontDestroyOnLoad(Object o){
 		GameObject g = o as GameObject ?? (o as Component)?.gameObject;
 		if (g != null) Engine.kept.Add(g.transform.root.gameObject);
@@ -73,7 +72,6 @@ public sealed class GameObject : Object {
 		active_self = v;
 		if (activeInHierarchy) Engine.wake_tree(this);
 	}
-	public bool CompareTag(string t){ return tag == t; }
 
 	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent(Type t){
@@ -90,7 +88,6 @@ public sealed class GameObject : Object {
 	public T GetComponent<T>(){ return components.OfType<T>().FirstOrDefault(); }
 	public Component GetComponent(Type t){ return components.FirstOrDefault(c => t.IsInstanceOfType(c)); }
 	public Component GetComponent(string type){ return components.FirstOrDefault(c => Engine.type_named(c.GetType(), type)); }
-	public T[] GetComponents<T>(){ return components.OfType<T>().ToArray(); }
 	public T[] GetComponentsInChildren<T>(){ return transform.tree(false).SelectMany(g => g.components.OfType<T>()).ToArray(); }
 	public T GetComponentInChildren<T>(){ return GetComponentsInChildren<T>().FirstOrDefault(); }
 
@@ -111,7 +108,6 @@ public sealed class GameObject : Object {
 		}
 		return Engine.live_objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 	}
-	public static GameObject FindWithTag(string tag){ return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 	public static GameObject[] FindGameObjectsWithTag(string tag){ return Engine.live_objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 }
 
@@ -125,10 +121,8 @@ public class Component : Object {
 	public T GetComponent<T>(){ return owner.GetComponent<T>(); }
 	public Component GetComponent(Type t){ return owner.GetComponent(t); }
 	public Component GetComponent(string type){ return owner.GetComponent(type); }
-	public T[] GetComponents<T>(){ return owner.GetComponents<T>(); }
 	public T[] GetComponentsInChildren<T>(){ return owner.GetComponentsInChildren<T>(); }
 	public T GetComponentInChildren<T>(){ return owner.GetComponentInChildren<T>(); }
-	public bool CompareTag(string t){ return owner.tag == t; }
 	public void SendMessage(string method){ owner.SendMessage(method); }
 	public void SendMessage(string method, object value){ owner.SendMessage(method, value); }
 	public void SendMessage(string method, object value, SendMessageOptions options){ owner.SendMessage(method, value, options); }
@@ -136,7 +130,6 @@ public class Component : Object {
 
 public class Behaviour : Component {
 	public bool enabled = true;
-	public bool isActiveAndEnabled => enabled && gameObject != null && gameObject.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour {
@@ -153,7 +146,6 @@ public class MonoBehaviour : Behaviour {
 		var m = Engine.method(GetType(), method);
 		return StartCoroutine((IEnumerator)m.Invoke(this, null));
 	}
-	public void StopAllCoroutines(){ routines.Clear(); }
 }
 
 public sealed class Coroutine {}
@@ -247,11 +239,6 @@ public class Transform : Component, IEnumerable {
 		else rotation = q * rotation;
 	}
 	public void Rotate(Vector3 axis, float angle){ local_rot = local_rot * Quaternion.AngleAxis(angle, axis); }
-	public void RotateAround(Vector3 point, Vector3 axis, float angle){
-		Quaternion q = Quaternion.AngleAxis(angle, axis);
-		position = point + q * (position - point);
-		rotation = q * rotation;
-	}
 	public void LookAt(Transform t){ LookAt(t.position); }
 	public void LookAt(Vector3 p){ LookAt(p, Vector3.up); }
 	public void LookAt(Vector3 p, Vector3 up){ if ((p - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(p - position, up); }

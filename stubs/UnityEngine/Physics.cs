@@ -86,7 +86,6 @@ public class Rigidbody : Component {
 			default: return f;
 		}
 	}
-	public void MovePosition(Vector3 p){ transform.position = p; }
 }
 
 public struct RaycastHit {
@@ -115,7 +114,6 @@ public static class Physics {
 		if (ignore){ ignored.Add((a, b)); ignored.Add((b, a)); }
 		else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
 	}
-	public static bool GetIgnoreCollision(Collider a, Collider b){ return ignored.Contains((a, b)); }
 
 	static IEnumerable<Collider> colliders(){
 		return Engine.live_objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();

@@ -48,7 +48,6 @@ public class Texture2D : Texture {
 }
 public class RenderTexture : Texture {}
 public class Font : Object {}
-public class Mesh : Object {}
 
 public class Renderer : Component {
 	public bool enabled = true;
@@ -61,7 +60,6 @@ public class Renderer : Component {
 	}
 }
 public class MeshRenderer : Renderer {}
-public class SkinnedMeshRenderer : Renderer {}
 
 public class Camera : Behaviour {
 	public bool orthographic;

@@ -126,13 +126,11 @@ public static class Debug {
 	public static List<string> lines = new List<string>();
 	static void write(string s){ lines.Add(s); Console.WriteLine(s); }
 	public static void Log(object m){ write(m?.ToString() ?? "Null"); }
-	public static void LogWarning(object m){ write("Warning: " + m); }
 	public static void LogError(object m){ write("Error: " + m); }
 	public static void LogException(Exception e){ write("Exception: " + e); }
 	public static void DrawRay(Vector3 start, Vector3 dir){}
 	public static void DrawRay(Vector3 start, Vector3 dir, Color c){}
 	public static void DrawRay(Vector3 start, Vector3 dir, Color c, float duration){}
-	public static void DrawLine(Vector3 a, Vector3 b, Color c){}
 }
 
 public static class QualitySettings {
