@@ -179,12 +179,14 @@ public static class Physics {
 			if (rb.angularVelocity.magnitude > rb.maxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * rb.maxAngularVelocity;
 			if (rb.useGravity) rb.velocity += new Vector3(0, gravity_y * dt, 0);
 			Collider own = rb.GetComponent<Collider>();
-			float old_bottom = own != null && own.live && !own.isTrigger ? own.box().min.y : rb.transform.position.y;
+			bool has_box = own != null && own.live && !own.isTrigger;
+			(Vector3 min, Vector3 max) body(){ return has_box ? own.box() : (rb.transform.position, rb.transform.position); }
+			float old_bottom = body().min.y;
 			rb.transform.position += rb.velocity * dt;
 			if (rb.angularVelocity.sqrMagnitude > 0 && !rb.freezeRotation)
 				rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
 			if (rb.velocity.y >= 0) continue;
-			(Vector3 min, Vector3 max) me = own != null && own.live && !own.isTrigger ? own.box() : (rb.transform.position, rb.transform.position);
+			var me = body();
 			foreach (var s in solid){
 				if (own != null && ignored.Contains((own, s))) continue;
 				var b = s.box();
@@ -192,7 +194,7 @@ public static class Physics {
 				if (under && me.min.y < b.max.y && old_bottom >= b.max.y - 1e-3f){
 					rb.transform.position += new Vector3(0, b.max.y - me.min.y, 0);
 					rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
-					me = own != null && own.live && !own.isTrigger ? own.box() : (rb.transform.position, rb.transform.position);
+					me = body();
 				}
 			}
 		}
