@@ -91,8 +91,7 @@ public class Boss12Tests : SceneTest {
 			boss = Bosses.boss2(room.gameObject, new Vector3(0, 0, 3));
 		});
 		var anim = boss.mesh.GetComponent<Animator>();
-		var body = gg.GetComponent<Rigidbody>();
-		System.Action away = () => { gg.transform.position = new Vector3(30, 0.9f, -30); body.velocity = Vector3.zero; gg.hp = 100; };
+		System.Action away = () => { gg.transform.position = new Vector3(30, 0.9f, -30); gg.hp = 100; };
 		Host.Frames(10);
 		room.start_fight = 1;
 		Host.Frames(500);                                   // the rise out of the ground

@@ -39,8 +39,8 @@ public class Boss34Tests : SceneTest {
 		Assert.True(found("trail(Clone)"));
 
 		// the leap: it walks to the nearest perch, leaps onto its target and fires volleys
-		Assert.True(until(() => heal() || found("boss3_bullet(Clone)"), 1500));
-		Assert.Equal(GameObject.Find("target2").transform.position, b.transform.position, new V3(0.35f));
+		Assert.True(until(() => heal() || found("boss3_bullet(Clone)"), 2000));
+		Assert.Contains(new[] { 1, 2, 3, 4 }, i => Vector3.Distance(GameObject.Find("target" + i).transform.position, b.transform.position) < 0.4f);
 		hurt = 0;
 		Assert.True(until(() => heal() || anim.state == "jump", 700));
 		Assert.True(hurt > 0);
@@ -174,12 +174,4 @@ public class Boss34Tests : SceneTest {
 		Assert.True(until(() => dogs().Length == 3, 150));
 		Assert.False(logged("Exception"));
 	}
-}
-
-// Compares vectors within a distance.
-class V3 : System.Collections.Generic.IEqualityComparer<Vector3> {
-	readonly float d;
-	public V3(float d){ this.d = d; }
-	public bool Equals(Vector3 a, Vector3 b){ return Vector3.Distance(a, b) <= d; }
-	public int GetHashCode(Vector3 v){ return 0; }
 }

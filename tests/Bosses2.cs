@@ -51,14 +51,15 @@ public static class Bosses2 {
 		foreach (var n in new[] { "Body_blood", "Body_blood1", "Body_blood2" }) obj(n).AddComponent<MeshRenderer>();
 	}
 
-	// The boss root (tag "enemy", box, rigidbody without gravity) and its mesh child; the fields
-	// every boss has are filled.
-	static T boss<T, R>(string name, Vector3 at, float yaw, string clips) where T : MonoBehaviour where R : Component {
+	// The boss root (tag "enemy", a box down to its feet, foot below the pivot, and a rigidbody)
+	// and its mesh child; the fields every boss has are filled.
+	static T boss<T, R>(string name, Vector3 at, float yaw, float foot, string clips) where T : MonoBehaviour where R : Component {
 		var g = obj(name, at.x, at.y, at.z);
 		g.tag = "enemy";
 		g.transform.rotation = Quaternion.Euler(0, yaw, 0);
-		g.AddComponent<BoxCollider>().size = new Vector3(1.5f, 2.5f, 1.5f);
-		g.AddComponent<Rigidbody>().useGravity = false;
+		var box = g.AddComponent<BoxCollider>();
+		(box.size, box.center) = (new Vector3(1.5f, 2.5f, 1.5f), new Vector3(0, 1.25f - foot, 0));
+		g.AddComponent<Rigidbody>();
 		dynamic b = g.AddComponent<T>();
 		b.mesh = mesh<R>(g.transform, clips);
 		b.room_controller = room.gameObject;
@@ -80,7 +81,7 @@ public static class Bosses2 {
 
 	public static boss3_s boss3(){
 		room_at(9, -10, 10, 10);
-		var b = boss<boss3_s, boss3_animator_s>("boss3", new Vector3(0, 0, 24), 180,
+		var b = boss<boss3_s, boss3_animator_s>("boss3", new Vector3(0, 0, 24), 180, 1.88f,
 			"attack 10 impact1,attack 40 impact2,attack 70 impact3,attack 99 attack_end,jump 20 now_jump");
 		b.gameObject.AddComponent<pps_obj_s>();
 		b.boss_first_eff = fx("boss_first_eff");
@@ -114,8 +115,9 @@ public static class Bosses2 {
 		barrier.AddComponent<MeshRenderer>();
 		barrier.AddComponent<boss_barrier_s>();
 		for (int i = 0; i < 3; i++) obj("dog_point" + (i + 1), 26 + i * 6, 0, 128 - (i % 2) * 3);
-		var b = boss<boss4_s, boss4_animator_s>("boss4", seat, 79.476f,
+		var b = boss<boss4_s, boss4_animator_s>("boss4", seat, 79.476f, 1.42f,
 			"attack 20 attack_now,attack 40 attack_end,attack_fire 50 shot_now");
+		b.GetComponent<Rigidbody>().isKinematic = true;   // its script alone moves it, through its barrier
 		foreach (var n in new[] { "head", "armor_part", "arm", "sword2" })
 			typeof(boss4_s).GetField(n).SetValue(b, obj(n, 0, 1, 0, b.transform));
 		b.dog = dog();
@@ -134,7 +136,8 @@ public static class Bosses2 {
 	static GameObject dog(){
 		var d = obj("boss_dog");
 		d.tag = "enemy";
-		d.AddComponent<BoxCollider>().size = new Vector3(0.8f, 1, 1.2f);
+		var box = d.AddComponent<BoxCollider>();   // it rises through the floor and sinks back
+		(box.size, box.isTrigger) = (new Vector3(0.8f, 1, 1.2f), true);
 		var rb = d.AddComponent<Rigidbody>();
 		(rb.useGravity, rb.mass) = (false, 100);
 		d.AddComponent<pps_obj_s>();

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics (no solver): colliders as boxes through their transforms, rays,
-// Rigidbody motion under gravity with floors that hold, trigger enter/stay, and OnMouseOver.
+// Rigidbody motion under gravity and drag, pushed out of static solids with floor friction,
+// trigger enter/stay, and OnMouseOver.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -178,25 +179,39 @@ public static class Physics {
 			rb.angularVelocity += rb.turn; rb.turn = Vector3.zero;
 			if (rb.angularVelocity.magnitude > rb.maxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * rb.maxAngularVelocity;
 			if (rb.useGravity) rb.velocity += new Vector3(0, gravity_y * dt, 0);
-			Collider own = rb.GetComponent<Collider>();
-			bool has_box = own != null && own.live && !own.isTrigger;
-			(Vector3 min, Vector3 max) body(){ return has_box ? own.box() : (rb.transform.position, rb.transform.position); }
-			float old_bottom = body().min.y;
+			if (rb.drag > 0) rb.velocity *= Mathf.Clamp01(1 - rb.drag * dt);
 			rb.transform.position += rb.velocity * dt;
 			if (rb.angularVelocity.sqrMagnitude > 0 && !rb.freezeRotation)
 				rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
-			if (rb.velocity.y >= 0) continue;
-			var me = body();
+			Collider own = rb.GetComponent<Collider>();
+			if (own == null || !own.live || own.isTrigger) continue;
+			// A solid body is moved out of each static solid collider along the shortest way (out of
+			// a terrain, up), and its velocity into it stops; resting on a floor, friction (0.6 against gravity) slows it.
+			bool on_floor = false;
 			foreach (var s in solid){
-				if (own != null && ignored.Contains((own, s))) continue;
+				if (ignored.Contains((own, s))) continue;
+				var me = own.box();
 				var b = s.box();
-				bool under = me.min.x <= b.max.x && me.max.x >= b.min.x && me.min.z <= b.max.z && me.max.z >= b.min.z;
-				if (under && me.min.y < b.max.y && old_bottom >= b.max.y - 1e-3f){
-					rb.transform.position += new Vector3(0, b.max.y - me.min.y, 0);
-					rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
-					me = body();
+				float depth = float.MaxValue; int axis = 0, side = 0;
+				for (int i = 0; i < 3; i++){
+					float up = b.max[i] - me.min[i], down = me.max[i] - b.min[i];
+					if (up < depth){ depth = up; axis = i; side = 1; }
+					if (down < depth){ depth = down; axis = i; side = -1; }
 				}
+				if (depth <= 1e-4f) continue;
+				if (s is TerrainCollider){ depth = b.max.y - me.min.y; axis = 1; side = 1; }   // a heightfield pushes up
+				Vector3 shift = Vector3.zero;
+				shift[axis] = side * depth;
+				rb.transform.position += shift;
+				Vector3 v = rb.velocity;
+				if (v[axis] * side < 0){ v[axis] = 0; rb.velocity = v; }
+				if (axis == 1 && side > 0) on_floor = true;
 			}
+			if (!on_floor) continue;
+			Vector3 flat = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+			float slow = 0.6f * -gravity_y * dt;
+			flat = flat.magnitude <= slow ? Vector3.zero : flat * (1 - slow / flat.magnitude);
+			rb.velocity = new Vector3(flat.x, rb.velocity.y, flat.z);
 		}
 		triggers(colliders().ToList());
 	}
