@@ -65,6 +65,9 @@ public static class Level {
 		main.AddComponent<SphereCollider>().isTrigger = true;
 		main.AddComponent<Rigidbody>().isKinematic = true;
 		main.AddComponent<camera_coll_s>();
+		var eff = main.AddComponent<camera_eff_s>();   // with the renderer's blur and fisheye, off
+		(eff.blur, eff.fish_eff) = (main.AddComponent<Behaviour>(), main.AddComponent<Behaviour>());
+		eff.blur.enabled = eff.fish_eff.enabled = false;
 		var wcam = obj("weapon_camera", main.transform);
 		wcam.AddComponent<Camera>();
 		wcam.AddComponent<weapon_camera_s>();

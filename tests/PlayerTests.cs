@@ -44,10 +44,13 @@ public class PlayerTests : SceneTest {
 		Host.Key("left shift", false);
 
 		float x = gg.transform.position.x, energy = gg.energy;
+		var eff = GameObject.Find("Main Camera").GetComponent<camera_eff_s>();
 		press("space");
 		Assert.Equal(energy - 20, gg.energy, 0);       // the dash costs 20 on the hardest mode
+		Assert.True(eff.blur.enabled && eff.fish_eff.enabled);
 		Host.Frames(9);
 		Assert.True(gg.transform.position.x - x > 1.5f);
+		Assert.False(eff.blur.enabled || eff.fish_eff.enabled);
 		while (gg.energy > 20){ press("space"); Host.Frames(10); }
 		energy = gg.energy;
 		press("space");
@@ -55,7 +58,7 @@ public class PlayerTests : SceneTest {
 		Host.Frames(5);
 		Assert.True(shows("No energy! Take a rest!"));
 		Assert.Contains(Host.Screen, e => e.texture == "aim" && e.rect.x == 640 - 36 && e.rect.width == 72);
-		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception") || l.Contains("no receiver"));
 	}
 
 	[Fact]
