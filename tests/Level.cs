@@ -111,6 +111,7 @@ public static class Level {
 		gg.blood_impact = prefab("blood_impact");
 		gg.plasma_eff = prefab("plasma_eff");
 		gg.plasm_bullet = prefab("plasm_bullet");
+		gg.plasm_bullet.AddComponent<plasm_bullet_s>();
 		gg.launcher_shot_eff = prefab("launcher_shot_eff");
 		gg.machinegun_flare = prefab("machinegun_flare");
 		gg.machinegun_smoke = prefab("machinegun_smoke");

@@ -99,10 +99,15 @@ public class PlayerTests : SceneTest {
 		Host.Axis("Mouse ScrollWheel", 1); Host.Frame(); Host.Axis("Mouse ScrollWheel", 0);
 		Assert.Equal(2, gg.curr_weapon);               // the minigun's slot is skipped
 		Host.Frames(32);
+		var bolt_at = Level.target("enemy1", 0, 1, -5);
 		Level.shoot();
 		Assert.Equal(49, gg.ammo2);
 		Assert.Equal(1, count("plasm_bullet(Clone)"));
 		Assert.True(shows("49"));
+		Host.Frames(5);
+		Assert.Equal(10, bolt_at.damage);              // the bolt flew to it, hit it and went
+		Assert.Equal(0, count("plasm_bullet(Clone)"));
+		Object.Destroy(bolt_at.gameObject);
 		gg.ammo2 = 0;
 		Level.shoot();
 		Assert.Equal(1, gg.curr_weapon);
@@ -132,7 +137,7 @@ public class PlayerTests : SceneTest {
 		Host.Mouse(0, false);
 		Assert.True(gg.ammo4 < 995);
 		Assert.True(count("machinegun_hole(Clone)") > 3 && count("bullet_line(Clone)") > 0);
-		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception") || l.Contains("no receiver"));
 	}
 
 	[Fact]
