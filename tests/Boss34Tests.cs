@@ -32,14 +32,14 @@ public class Boss34Tests : SceneTest {
 		Assert.True(until(() => anim.state == "walk", 700));
 		Assert.InRange(b.transform.position.y, 1.87f, 1.9f);
 
-		// strikes: the lunges hurt the player; the after-images get set_anim1..3, which nothing receives
+		// strikes: the lunges hurt the player and leave after-images in the strike's pose
 		hurt = 0;
 		Assert.True(until(() => heal() || hurt > 1, 400));
-		Assert.True(logged("set_anim1 has no receiver"));
-		Assert.True(found("trail(Clone)"));
+		Assert.StartsWith("attack", GameObject.Find("trail(Clone)").GetComponentInChildren<Animator>().state);
 
 		// the leap: it walks to the nearest perch, leaps onto its target and fires volleys
 		Assert.True(until(() => heal() || found("boss3_bullet(Clone)"), 1500));
+		Assert.False(found("trail(Clone)"));   // the after-images faded and went
 		Assert.Equal(GameObject.Find("target2").transform.position, b.transform.position, new V3(0.35f));
 		hurt = 0;
 		Assert.True(until(() => heal() || anim.state == "jump", 700));
@@ -71,7 +71,7 @@ public class Boss34Tests : SceneTest {
 		Assert.True(until(() => found("chapter(Clone)"), 800));
 		Assert.Equal(7f, PlayerPrefs.GetFloat("CW4_clear"));
 		Assert.True(until(() => Application.loadedLevelName == "chapter_select", 600));
-		Assert.False(logged("Exception"));
+		Assert.False(logged("Exception") || logged("no receiver"));
 	}
 
 	static GameObject[] dogs(){ return GameObject.FindGameObjectsWithTag("enemy").Where(e => e.name == "boss_dog(Clone)").ToArray(); }

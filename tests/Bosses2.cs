@@ -84,7 +84,12 @@ public static class Bosses2 {
 			"attack 10 impact1,attack 40 impact2,attack 70 impact3,attack 99 attack_end,jump 20 now_jump");
 		b.gameObject.AddComponent<pps_obj_s>();
 		b.boss_first_eff = fx("boss_first_eff");
-		b.my_trail = fx("trail");
+		var trail = obj("trail");   // an after-image: its mesh with an Animator and a renderer
+		var tm = obj("mesh", 0, 0, 0, trail.transform);
+		tm.AddComponent<Animator>();
+		tm.AddComponent<MeshRenderer>();
+		trail.AddComponent<boss3_trail_s>().mesh = tm;
+		b.my_trail = Host.Prefab(trail);
 		b.bullet_pos = obj("bullet_pos", 0, 1, 1, b.transform);
 		var bullet = obj("boss3_bullet");
 		var bs = trigger<boss3_bullet_s>(bullet, Vector3.one * 0.4f);
