@@ -65,6 +65,9 @@ public static class Level {
 		main.AddComponent<SphereCollider>().isTrigger = true;
 		main.AddComponent<Rigidbody>().isKinematic = true;
 		main.AddComponent<camera_coll_s>();
+		var eff = main.AddComponent<camera_eff_s>();   // with the renderer's blur and fisheye, off
+		(eff.blur, eff.fish_eff) = (main.AddComponent<Behaviour>(), main.AddComponent<Behaviour>());
+		eff.blur.enabled = eff.fish_eff.enabled = false;
 		var wcam = obj("weapon_camera", main.transform);
 		wcam.AddComponent<Camera>();
 		wcam.AddComponent<weapon_camera_s>();
@@ -108,6 +111,7 @@ public static class Level {
 		gg.blood_impact = prefab("blood_impact");
 		gg.plasma_eff = prefab("plasma_eff");
 		gg.plasm_bullet = prefab("plasm_bullet");
+		gg.plasm_bullet.AddComponent<plasm_bullet_s>();
 		gg.launcher_shot_eff = prefab("launcher_shot_eff");
 		gg.machinegun_flare = prefab("machinegun_flare");
 		gg.machinegun_smoke = prefab("machinegun_smoke");

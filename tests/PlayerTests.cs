@@ -44,10 +44,13 @@ public class PlayerTests : SceneTest {
 		Host.Key("left shift", false);
 
 		float x = gg.transform.position.x, energy = gg.energy;
+		var eff = GameObject.Find("Main Camera").GetComponent<camera_eff_s>();
 		press("space");
 		Assert.Equal(energy - 20, gg.energy, 0);       // the dash costs 20 on the hardest mode
+		Assert.True(eff.blur.enabled && eff.fish_eff.enabled);
 		Host.Frames(9);
 		Assert.True(gg.transform.position.x - x > 1.5f);
+		Assert.False(eff.blur.enabled || eff.fish_eff.enabled);
 		while (gg.energy > 20){ press("space"); Host.Frames(10); }
 		energy = gg.energy;
 		press("space");
@@ -55,7 +58,7 @@ public class PlayerTests : SceneTest {
 		Host.Frames(5);
 		Assert.True(shows("No energy! Take a rest!"));
 		Assert.Contains(Host.Screen, e => e.texture == "aim" && e.rect.x == 640 - 36 && e.rect.width == 72);
-		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception") || l.Contains("no receiver"));
 	}
 
 	[Fact]
@@ -96,10 +99,15 @@ public class PlayerTests : SceneTest {
 		Host.Axis("Mouse ScrollWheel", 1); Host.Frame(); Host.Axis("Mouse ScrollWheel", 0);
 		Assert.Equal(2, gg.curr_weapon);               // the minigun's slot is skipped
 		Host.Frames(32);
+		var bolt_at = Level.target("enemy1", 0, 1, -5);
 		Level.shoot();
 		Assert.Equal(49, gg.ammo2);
 		Assert.Equal(1, count("plasm_bullet(Clone)"));
 		Assert.True(shows("49"));
+		Host.Frames(5);
+		Assert.Equal(10, bolt_at.damage);              // the bolt flew to it, hit it and went
+		Assert.Equal(0, count("plasm_bullet(Clone)"));
+		Object.Destroy(bolt_at.gameObject);
 		gg.ammo2 = 0;
 		Level.shoot();
 		Assert.Equal(1, gg.curr_weapon);
@@ -129,7 +137,7 @@ public class PlayerTests : SceneTest {
 		Host.Mouse(0, false);
 		Assert.True(gg.ammo4 < 995);
 		Assert.True(count("machinegun_hole(Clone)") > 3 && count("bullet_line(Clone)") > 0);
-		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception"));
+		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception") || l.Contains("no receiver"));
 	}
 
 	[Fact]
