@@ -58,6 +58,18 @@ public class PlayerTests : SceneTest {
 		Host.Frames(5);
 		Assert.True(shows("No energy! Take a rest!"));
 		Assert.Contains(Host.Screen, e => e.texture == "aim" && e.rect.x == 640 - 36 && e.rect.width == 72);
+
+		Host.Key("w", false);                          // let go, the floor's friction stops the player
+		Host.Frames(40);
+		x = gg.transform.position.x;
+		Host.Frames(10);
+		Assert.Equal(x, gg.transform.position.x);
+		var wall = new GameObject("wall");             // and a wall stops it, its capsule against the face
+		wall.AddComponent<BoxCollider>().size = new Vector3(1, 4, 4);
+		wall.transform.position = new Vector3(x + 3, 1, 0);
+		Host.Key("w", true);
+		Host.Frames(100);
+		Assert.Equal(x + 2, gg.transform.position.x, 2);
 		Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception") || l.Contains("no receiver"));
 	}
 
