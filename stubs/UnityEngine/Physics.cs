@@ -186,7 +186,8 @@ public static class Physics {
 			Collider own = rb.GetComponent<Collider>();
 			if (own == null || !own.live || own.isTrigger) continue;
 			// A solid body is moved out of each static solid collider along the shortest way (out of
-			// a terrain, up), and its velocity into it stops; resting on a floor, friction (0.6 against gravity) slows it.
+			// a terrain, up), and its velocity into it stops; resting on a floor, friction (0.6
+			// against gravity) slows it.
 			bool on_floor = false;
 			foreach (var s in solid){
 				if (ignored.Contains((own, s))) continue;
