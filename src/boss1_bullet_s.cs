@@ -87,6 +87,8 @@ public class boss1_bullet_s : MonoBehaviour {
 
 				sound_controller_s.sound_play("sound_boss_bullet_exp",transform.position);
 
+				// Destroy waits for the frame's end; rel=0 ignores any other hit in this step.
+				rel=0;
 				Destroy(this.gameObject);
 
 		}
@@ -101,8 +103,6 @@ public class boss1_bullet_s : MonoBehaviour {
 					acid_obj.transform.position = new Vector3(acid_obj.transform.position.x,0.02f,acid_obj.transform.position.z);
 				}
 
-				// A ground burst can damage the hero again even if a direct hit landed earlier, as
-				// each bullet destroys itself only after its first burst.
 				if(Vector3.Distance(gg.transform.position,transform.position)<3.5f) {
 
 				if(gg_s.diff_level==1) {
@@ -125,6 +125,7 @@ public class boss1_bullet_s : MonoBehaviour {
 
 				sound_controller_s.sound_play("sound_boss_bullet_exp",transform.position);
 
+			rel=0;
 			Destroy(this.gameObject);
 		
 			

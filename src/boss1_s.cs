@@ -236,9 +236,9 @@ public class boss1_s : MonoBehaviour
 						columns = GameObject.FindGameObjectsWithTag("boss1_column");
 						if (columns.Length > 0)
 						{
-							// Ceil(value * n) - 1 maps to 0..n-1; if Random.value returns exactly
-							// 0 the index is -1 and the lookup throws.
-							my_column = columns[(int)Mathf.Ceil(Random.value*columns.Length)-1];
+							// Ceil(value * n) - 1 maps to 0..n-1; a Random.value of exactly 0
+							// gives 0.
+							my_column = columns[Mathf.Max(0,(int)Mathf.Ceil(Random.value*columns.Length)-1)];
 							to_column = 2;
 							culumn_rel = 0;
 							start_grab = 0;

@@ -599,10 +599,11 @@ public class boss3_s : MonoBehaviour {
 		target_rot = Quaternion.LookRotation(new Vector3(gg.transform.position.x, transform.position.y, gg.transform.position.z)-transform.position);
 	}
 	/// <summary>
-	/// Ignored during mode 3 so that a late strike event cannot pull the boss out of its leap.
+	/// Ignored during modes 3 and 4 so that a late strike event cannot pull the boss out of its
+	/// leap or its ray attack.
 	/// </summary>
 	void attack_end () {
-		if (mode!=3) {
+		if (mode!=3 && mode!=4) {
 			mode = 1;		
 			rel = 0;
 		}

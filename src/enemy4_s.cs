@@ -245,9 +245,10 @@ public class enemy4_s : MonoBehaviour {
 				}
 			}
 			
-			// earth_eff was detached in Start, so it is not removed with this object and must be
-			// destroyed here.
+			// earth_eff and worm_rot_obj were detached in Start, so they are not removed with this
+			// object and must be destroyed here.
 			Destroy(earth_eff); //удаляем прозрачный земляной слой
+			Destroy(worm_rot_obj);
 
 
 		}

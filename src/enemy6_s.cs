@@ -256,6 +256,8 @@ public class enemy6_s : MonoBehaviour {
 			if(hp<=0 && one_destroy==0){
 				one_destroy=1;
 				Destroy(gameObject);
+				// target_box may be detached, so it goes with the titan here.
+				Destroy(target_box);
 				Instantiate(enemy1_end, transform.position, transform.rotation);
 				Instantiate(blood_exp, transform.position, transform.rotation);
 

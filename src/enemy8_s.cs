@@ -236,11 +236,11 @@ public class enemy8_s : MonoBehaviour {
 			{
 				// The look rotation faces along the wall normal. These offsets roll the body so
 				// its underside lies against the wall, with a different roll for each side.
-				new_rot = Quaternion.Euler(new_rot.x, new_rot.eulerAngles.y - 90f, new_rot.eulerAngles.z - 90f);
+				new_rot = Quaternion.Euler(new_rot.eulerAngles.x, new_rot.eulerAngles.y - 90f, new_rot.eulerAngles.z - 90f);
 			}
 			if(side == "right")
 			{
-				new_rot = Quaternion.Euler(new_rot.x + 180f, new_rot.eulerAngles.y - 90f, new_rot.eulerAngles.z - 90f);
+				new_rot = Quaternion.Euler(new_rot.eulerAngles.x + 180f, new_rot.eulerAngles.y - 90f, new_rot.eulerAngles.z - 90f);
 			}
 			
 				

@@ -198,6 +198,7 @@ public class enemy9_s : MonoBehaviour {
 
 			if(Vector3.Distance(transform.position, target.transform.position) < 3)
 			{
+				to_gg = 0;
 				mode = 1;
 			}
 

@@ -30,8 +30,8 @@ private int i;
 				}
 			}
 			for(i=0;i<all_obj.Length;i++){
-				// The root is skipped; only the children sink.
-				if(all_obj[i].gameObject != gameObject){
+				// Only the root's own children sink; deeper parts move with them.
+				if(all_obj[i].transform.parent == transform){
 
 				all_obj[i].transform.position = new Vector3(all_obj[i].transform.position.x,all_obj[i].transform.position.y-0.003f,all_obj[i].transform.position.z);
 			}}

@@ -122,10 +122,9 @@ public class grid_creator_s : MonoBehaviour
                 //циклически проходим по временному массиву
                 for (i = 0; i < nb_count2; i++)
                 {
-                    // The code reads neighbours at index -1 and +1 without a bounds check. Edge
-                    // cells therefore rely on the grid never spreading past index 0 or the array
-                    // end; for example, a blocked border keeps the wave inside.
-                    if (grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] == 0)
+                    // Neighbours outside the grid are skipped, so the wave stays inside it even
+                    // where its edge has free cells.
+                    if (array_nb_x2[i] + 1 < size_x && grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] == 0)
                     {
                         grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] = -1;
                         minus_one_x[minus_one_count] = array_nb_x2[i] + 1;
@@ -145,7 +144,7 @@ public class grid_creator_s : MonoBehaviour
                             revers_wave = 1;
                         }
                     }
-                    if (grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] == 0)
+                    if (array_nb_x2[i] > 0 && grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] == 0)
                     {
                         grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] = -1;
                         minus_one_x[minus_one_count] = array_nb_x2[i] - 1;
@@ -162,7 +161,7 @@ public class grid_creator_s : MonoBehaviour
                             revers_wave = 1;
                         }
                     }
-                    if (grid_array[array_nb_x2[i], array_nb_y2[i] + 1] == 0)
+                    if (array_nb_y2[i] + 1 < size_y && grid_array[array_nb_x2[i], array_nb_y2[i] + 1] == 0)
                     {
                         grid_array[array_nb_x2[i], array_nb_y2[i] + 1] = -1;
                         minus_one_x[minus_one_count] = array_nb_x2[i];
@@ -179,7 +178,7 @@ public class grid_creator_s : MonoBehaviour
                             revers_wave = 1;
                         }
                     }
-                    if (grid_array[array_nb_x2[i], array_nb_y2[i] - 1] == 0)
+                    if (array_nb_y2[i] > 0 && grid_array[array_nb_x2[i], array_nb_y2[i] - 1] == 0)
                     {
                         grid_array[array_nb_x2[i], array_nb_y2[i] - 1] = -1;
                         minus_one_x[minus_one_count] = array_nb_x2[i];
@@ -235,13 +234,13 @@ public class grid_creator_s : MonoBehaviour
                             curr_x = next_x + 1;
                             curr_y = next_y;
                         }
-                        if ((grid_array_free[(int)next_x - 1, (int)next_y] < wave_q) && (grid_array_free[(int)next_x - 1, (int)next_y] != 0))
+                        if (next_x > 0 && (grid_array_free[(int)next_x - 1, (int)next_y] < wave_q) && (grid_array_free[(int)next_x - 1, (int)next_y] != 0))
                         {
                             wave_q = grid_array_free[(int)next_x - 1, (int)next_y];
                             curr_x = next_x - 1;
                             curr_y = next_y;
                         }
-                        if ((grid_array_free[(int)next_x, (int)next_y - 1] < wave_q) && (grid_array_free[(int)next_x, (int)next_y - 1] != 0))
+                        if (next_y > 0 && (grid_array_free[(int)next_x, (int)next_y - 1] < wave_q) && (grid_array_free[(int)next_x, (int)next_y - 1] != 0))
                         {
                             wave_q = grid_array_free[(int)next_x, (int)next_y - 1];
                             curr_x = next_x;
@@ -264,7 +263,7 @@ public class grid_creator_s : MonoBehaviour
                             curr_x = next_x;
                             curr_y = next_y + 1;
                         }
-                        if ((grid_array_free[(int)next_x, (int)next_y - 1] < wave_q) && (grid_array_free[(int)next_x, (int)next_y - 1] != 0))
+                        if (next_y > 0 && (grid_array_free[(int)next_x, (int)next_y - 1] < wave_q) && (grid_array_free[(int)next_x, (int)next_y - 1] != 0))
                         {
                             wave_q = grid_array_free[(int)next_x, (int)next_y - 1];
                             curr_x = next_x;
@@ -276,7 +275,7 @@ public class grid_creator_s : MonoBehaviour
                             curr_x = next_x + 1;
                             curr_y = next_y;
                         }
-                        if ((grid_array_free[(int)next_x - 1, (int)next_y] < wave_q) && (grid_array_free[(int)next_x - 1, (int)next_y] != 0))
+                        if (next_x > 0 && (grid_array_free[(int)next_x - 1, (int)next_y] < wave_q) && (grid_array_free[(int)next_x - 1, (int)next_y] != 0))
                         {
                             wave_q = grid_array_free[(int)next_x - 1, (int)next_y];
                             curr_x = next_x - 1;
@@ -479,7 +478,8 @@ public class grid_creator_s : MonoBehaviour
         //calculate filled cells count
         fill_count = 0;
         // convert_array is rebuilt from grid_array every frame, and grid_init reads it back at
-        // start. fill_count can never pass 2000, the length of convert_array.
+        // start. It grows to hold every cell of the grid.
+        if (convert_array.Length < size_x * size_y) convert_array = new Vector2[size_x * size_y];
         for (i = 0; i < size_x; i++)
         {
             for (i2 = 0; i2 < size_y; i2++)
@@ -602,7 +602,7 @@ public class grid_creator_s : MonoBehaviour
                             temp.transform.parent = walls_set.transform;
                             cr_walls.Add(temp);
                         }
-                        if (grid_array[i - 1, i2] == 1)
+                        if (i > 0 && grid_array[i - 1, i2] == 1)
                         {
                             Vector3 gridPosition = new Vector3(transform.position.x + (i * cell_size) + cell_centr, transform.position.y, transform.position.z + (i2 * cell_size) + cell_centr);
                             temp = Instantiate(wall, gridPosition, Quaternion.Euler(0, 90, 0));
@@ -618,7 +618,7 @@ public class grid_creator_s : MonoBehaviour
                             temp.transform.parent = walls_set.transform;
                             cr_walls.Add(temp);
                         }
-                        if (grid_array[i, i2 - 1] == 1)
+                        if (i2 > 0 && grid_array[i, i2 - 1] == 1)
                         {
                             Vector3 gridPosition = new Vector3(transform.position.x + (i * cell_size) + cell_centr, transform.position.y, transform.position.z + (i2 * cell_size) + cell_centr);
                             temp = Instantiate(wall, gridPosition, Quaternion.Euler(0, 0, 0));
@@ -652,9 +652,9 @@ public class grid_creator_s : MonoBehaviour
     public Vector2 get_free_coord()
     {
         Vector2 temp_coord;
-        // This picks an index from 0 to free_cell_count - 1. If Random.value is exactly 0 the
-        // index is -1, and if no cells are free there is nothing to index.
-        int temp_number = (int)(Mathf.Ceil((Random.value * free_cell_count) - 1));
+        // This picks an index from 0 to free_cell_count - 1; a Random.value of exactly 0 gives 0.
+        // With no free cell it reads the empty slot 0.
+        int temp_number = Mathf.Max(0, (int)(Mathf.Ceil((Random.value * free_cell_count) - 1)));
         temp_coord = new Vector2(transform.position.x + free_cell_array[temp_number].x * cell_size + cell_centr, transform.position.z + free_cell_array[temp_number].y * cell_size + cell_centr);
         return temp_coord;
     }

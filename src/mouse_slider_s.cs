@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class mouse_slider_s : MonoBehaviour
 {
-	public bool vertical = true;
+	public bool vertical = false;
 	
 	public Texture2D slide_back_horizontal;
 	public Texture2D slide_back_vertical;
@@ -119,7 +119,8 @@ public class mouse_slider_s : MonoBehaviour
 			} 
 		    else {
 				
-				// In vertical mode min_y and max_y are never assigned, so they stay 0 here.
+				// Vertical mode has no track: min_y and max_y are never assigned, so sliders are
+				// horizontal by default.
 				mouse_y = Screen.height - Input.mousePosition.y-button_height/2;
 				
 				if (mouse_y<min_y) {

@@ -21,8 +21,8 @@ public AudioSource my_audio;
 
 	// Use this for initialization
 	void Start () {
-        // Overrides the 0.7 default; with no saved key this reads 0, so music stays silent.
-        max_volume= PlayerPrefs.GetFloat("CW4_mus_value");
+        // The saved volume overrides the 0.7 default, which stays when no volume is saved.
+        max_volume= PlayerPrefs.GetFloat("CW4_mus_value", max_volume);
 		my_audio=GetComponent<AudioSource>();
 if(Application.loadedLevelName=="menu"||Application.loadedLevelName=="chapter_select"){
     game_rel=40;
@@ -85,9 +85,9 @@ if(Application.loadedLevelName=="menu"||Application.loadedLevelName=="chapter_se
                     my_audio.Play();
 }else{
                 // Random.value lies in [0,1], so r is 1..Length and r-1 a valid index; a value of
-                // exactly 0 would give index -1.
+                // exactly 0 gives index 0.
                 float r=Mathf.Ceil(Random.value*(music.Length));
-                my_audio.clip=music[(int)r-1];
+                my_audio.clip=music[Mathf.Max(0,(int)r-1)];
                 my_audio.Play();
 }
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class music_slider_s : MonoBehaviour
 {
-	public bool vertical = true;
+	public bool vertical = false;
 	
 	public Texture2D slide_back_horizontal;
 	public Texture2D slide_back_vertical;

@@ -119,6 +119,7 @@ public class pgs : MonoBehaviour
  public int depth =-1000;
 
  private int c_index = -1;
+ private int c_end;
 
  private int text_rel;
  private int step2;
@@ -433,10 +434,9 @@ void FixedUpdate()
 
     if (c_index > -1)
      {
-      // Assumes each colour-tagged line has a fixed layout: the start index skips a fixed-length
-      // opening tag and the length drops a fixed-length closing tag. Text in any other layout
-      // throws or is cut wrongly.
-      new_text_line = TextSettings.text[cycle].Substring(c_index+17,TextSettings.text[cycle].Length - c_index - 12 - 13);
+      // Keeps the text between the end of the opening tag and the last closing tag.
+      c_end = TextSettings.text[cycle].IndexOf('>', c_index) + 1;
+      new_text_line = TextSettings.text[cycle].Substring(c_end,TextSettings.text[cycle].LastIndexOf("</color>") - c_end);
       no_color_line = no_color_line + new_text_line + "\n";
      }
     else

@@ -194,8 +194,8 @@ public void move_to_target (GameObject my_target, float moving_speed) {
 
 					count = 0;
 					curr_element = 0;
-					// Reversed so index 0 is the first waypoint; curr_arr holds at most 2000
-					// points.
+					// Reversed so index 0 is the first waypoint; curr_arr grows to fit the path.
+					if (curr_arr.Length < path_arr.Count) curr_arr = new Vector2[path_arr.Count];
 					for (i = 0; i < path_arr.Count; ++i) {
 						curr_arr[i] = path_arr [path_arr.Count - 1 - i];
 						++count;

@@ -485,9 +485,8 @@ public class room_controller_s : MonoBehaviour {
 
 						created[i]++;
 
-						// Random index from 0 to Count-1; Random.value of exactly 0 gives -1 and
-						// throws.
-						int rand_enemy_point=(int)Mathf.Ceil(Random.value*my_enemy_points.Count)-1;
+						// Random index from 0 to Count-1; Random.value of exactly 0 gives 0.
+						int rand_enemy_point=Mathf.Max(0,(int)Mathf.Ceil(Random.value*my_enemy_points.Count)-1);
 
 						sound_controller_s.sound_play("sound_monster_create",my_enemy_points[rand_enemy_point].transform.position);
 
@@ -525,7 +524,7 @@ public class room_controller_s : MonoBehaviour {
 
 					int need_enemy=1;
 
-					for(int i=0;i<10;i++) {
+					for(int i=0;i<enemy_need.Length;i++) {
 
 						// The room clears only when every type has spawned its full quota and none
 						// of them remain alive.

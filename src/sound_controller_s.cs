@@ -16,8 +16,8 @@ public class sound_controller_s : MonoBehaviour {
 
 void Awake ()
 {
-    // Missing key yields 0, muting all effects until changed.
-    volume= PlayerPrefs.GetFloat("CW4_snd_value");
+    // The saved volume overrides the default of 1, which stays when no volume is saved.
+    volume= PlayerPrefs.GetFloat("CW4_snd_value", volume);
     for(i=0;i<sounds.Length;i++){
        // Prefab names must be unique; a duplicate throws on Add.
        dic_sounds.Add(sounds[i].name,sounds[i].gameObject);

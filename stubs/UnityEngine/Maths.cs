@@ -171,6 +171,7 @@ public static class Mathf {
 	public static float Round(float v){ return (float)Math.Round(v, MidpointRounding.ToEven); }
 	public static float Clamp(float v, float min, float max){ return v < min ? min : v > max ? max : v; }
 	public static int Clamp(int v, int min, int max){ return v < min ? min : v > max ? max : v; }
+	public static int Max(int a, int b){ return Math.Max(a, b); }
 	public static float Clamp01(float v){ return Clamp(v, 0, 1); }
 	public static float Lerp(float a, float b, float t){ return a + (b - a) * Clamp01(t); }
 }
