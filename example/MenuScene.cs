@@ -93,13 +93,13 @@ public static class MenuScene {
 		var track = new Texture2D { name = "slider" };
 		var knob = new Texture2D { name = "knob" };
 		var mus = new GameObject("music_slider").AddComponent<music_slider_s>();
-		mus.vertical = false; mus.x_koeff = 0.3f; mus.y_koeff = slider_y[0]; mus.width_koeff = 0.4f; mus.height_koeff = 0.1f;
+		mus.x_koeff = 0.3f; mus.y_koeff = slider_y[0]; mus.width_koeff = 0.4f; mus.height_koeff = 0.1f;
 		mus.slide_back_vertical = track; mus.slide_button = knob; mus.transform.parent = options.transform;
 		var mouse = new GameObject("mouse_slider").AddComponent<mouse_slider_s>();
-		mouse.vertical = false; mouse.x_koeff = 0.3f; mouse.y_koeff = slider_y[1]; mouse.width_koeff = 0.4f; mouse.height_koeff = 0.1f;
+		mouse.x_koeff = 0.3f; mouse.y_koeff = slider_y[1]; mouse.width_koeff = 0.4f; mouse.height_koeff = 0.1f;
 		mouse.slide_back_vertical = track; mouse.slide_button = knob; mouse.transform.parent = options.transform;
 		var quality = new GameObject("quality_slider").AddComponent<quality_slider_s>();
-		quality.vertical = false; quality.x_koeff = 0.3f; quality.y_koeff = slider_y[2]; quality.width_koeff = 0.4f; quality.height_koeff = 0.1f;
+		quality.x_koeff = 0.3f; quality.y_koeff = slider_y[2]; quality.width_koeff = 0.4f; quality.height_koeff = 0.1f;
 		quality.slide_back_vertical = track; quality.slide_button = knob; quality.transform.parent = options.transform;
 		widget(options.transform, "opt_quality_text", "", 160).GetComponent<pgs>().ImageSettings.button = false;
 		var back = widget<opt_back_s>(options.transform, "opt_back", "Back", 250);
