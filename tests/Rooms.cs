@@ -48,10 +48,8 @@ public static class Rooms {
 			trigger.AddComponent<MeshRenderer>();
 			var room = trigger.AddComponent<room_controller_s>();
 			room.all_enemies = enemies;
-			room.enemy_need = new int[10];
-			room.enemy_max = new int[10];
-			System.Array.Copy(need, room.enemy_need, need.Length);
-			System.Array.Copy(max, room.enemy_max, max.Length);
+			room.enemy_need = (int[])need.Clone();   // sized to the room's enemy types
+			room.enemy_max = (int[])max.Clone();
 			room.await_time = 5;
 			room.enemy_need_rel = 5;
 			room.create_eff = create_eff;
