@@ -81,6 +81,32 @@ public class Boss12Tests : SceneTest {
 		Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception") || l.Contains("Error"));
 	}
 
+	// A boss 1 bullet landing at the player's feet meets the player and the floor plane in one step:
+	// it bursts and hurts (30 on difficulty 2) once.
+	[Fact]
+	public void boss1_bullet_at_the_feet(){
+		PlayerPrefs.SetFloat("CW4_mode", 2);
+		GameObject bullet = null;
+		var gg = Level.build("scene1", () => {
+			Bosses.obj("low_plane").AddComponent<BoxCollider>().size = new Vector3(20, 0.04f, 20);
+			bullet = Bosses.obj("boss1_bullet");
+			bullet.AddComponent<BoxCollider>().isTrigger = true;
+			bullet.AddComponent<Rigidbody>().isKinematic = true;
+			var s = bullet.AddComponent<boss1_bullet_s>();
+			s.mesh = Bosses.obj("mesh", bullet.transform);
+			s.exp = Host.Prefab(new GameObject("boss_bullet_exp"));
+			s.acid = Host.Prefab(new GameObject("acid"));
+			Host.Prefab(bullet);
+		});
+		var b = Object.Instantiate(bullet, new Vector3(0, 30, 0), Quaternion.identity);
+		Host.Frames(31);                                    // hits count from the 31st step
+		b.transform.position = new Vector3(0, 0.1f, 0);
+		Host.Frame();
+		Assert.True(b == null);
+		Assert.Equal(70, gg.hp);
+		Assert.Equal(1, count("boss_bullet_exp(Clone)"));
+	}
+
 	[Fact]
 	public void boss2(){
 		PlayerPrefs.SetFloat("CW4_mode", 2);
