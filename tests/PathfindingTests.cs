@@ -72,6 +72,41 @@ public class PathfindingTests : SceneTest {
 		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
 	}
 
+	// A winding grid with no blocked border, 130 x 32: walls on the odd columns up to 127, open at the
+	// top and the bottom by turns. The way from cell (0, 0) to (129, 31) runs along the grid's edges
+	// and takes more than 2000 waypoints.
+	[Fact]
+	public void edges_and_long_paths(){
+		var walls = Enumerable.Range(0, 64).SelectMany(k => Enumerable.Range(0, 32)
+			.Where(y => y != (k % 2 == 0 ? 31 : 0)).Select(y => new Vector2(2 * k + 1, y))).ToArray();
+		grid_creator_s grid = null;
+		GameObject agent = null;
+		Host.Build(() => {
+			grid = Grid.room(130, 1, walls);
+			grid.size_y = 32;
+			var target = new GameObject("target");
+			target.transform.position = new Vector3(129.5f, 0.5f, 31.5f);
+			agent = new GameObject("agent");
+			agent.transform.position = new Vector3(0.5f, 0.5f, 0.5f);
+			agent.AddComponent<pps_obj_s>();
+			agent.AddComponent<walker>().target = target;
+		});
+		int lines = Debug.lines.Count;
+		Host.Frame();
+		grid.object_x = grid.object_y = 0;
+		grid.target_x = 129;
+		grid.target_y = 31;
+		var path = grid.get_path();
+		Assert.True(path.Count > 2000);
+		Assert.All(path, p => Assert.True(p.x > 0 && p.x < 130 && p.y > 0 && p.y < 32, "off the grid at " + p));
+
+		// The agent takes the way up the first column.
+		Host.Frames(200);
+		Vector3 at = agent.transform.position;
+		Assert.True(at.x < 1 && at.z > 5, "at " + at);
+		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
+	}
+
 	static GameObject box(string name, int layer, Vector3 centre, Vector3 size){
 		var g = new GameObject(name) { layer = layer };
 		g.transform.position = centre;
@@ -91,6 +126,8 @@ public class PathfindingTests : SceneTest {
 		Camera main = null;
 		Host.Build(() => {
 			grid = Grid.room(6, 1, Grid.ring(6), release: false, build_colliders: false);
+			grid.wall = Host.Prefab(new GameObject("wall"));
+			grid.walls_set = new GameObject("walls_set");
 			main = new GameObject("main_camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			var tall = new Vector3(0.6f, 3, 1.6f);
 			box("rock", 8, new Vector3(3.5f, 5, 2), tall);
@@ -137,6 +174,21 @@ public class PathfindingTests : SceneTest {
 		Assert.Equal(0, grid.grid_array[1, 3]);
 		Assert.Equal(22, grid.fill_count);
 		Assert.Equal(new Color(1, 0, 0, 0.4f), colour(grid, 3, 2));
+
+		// A free cell in column 0: create_walls turns a wall to each of its blocked sides.
+		grid.grid_array[0, 3] = 0;
+		grid.create_walls = true;
+		Host.Frame();
+		Assert.Equal(2, grid.walls_set.transform.Cast<Transform>().Count(w => w.position.x == 0.5f && w.position.z == 3.5f));
+
+		// Grown to 46 x 46 and all blocked: convert_array takes the 2116 cells.
+		grid.size_x = grid.size_y = 46;
+		Host.Frame();
+		for (int x = 0; x < 46; x++)
+			for (int y = 0; y < 46; y++) grid.grid_array[x, y] = 1;
+		Host.Frame();
+		Assert.Equal(2116, grid.fill_count);
+		Assert.Equal(new Vector2(45, 45), grid.convert_array[2115]);
 		Assert.DoesNotContain(Debug.lines.Skip(lines), l => l.Contains("Exception"));
 	}
 }
