@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 and 20: music and sound by scene and message, and the menu's scenery.
+// Music and sound by scene and message, and the menu's scenery.
 public class AudioSceneryTests : SceneTest {
 
 	static AudioSource music(){ return GameObject.Find("music_controller").GetComponent<AudioSource>(); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 32 and 33: bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
+// Bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
 public class Boss12Tests : SceneTest {
 
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }

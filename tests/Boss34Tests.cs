@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Bosses2;
 
-// Jobs 34-36: boss 3, boss 4 and its dogs, with the boss bar (boss_hp_s) and barrier.
+// Boss 3, boss 4 and its dogs, with the boss bar (boss_hp_s) and barrier.
 public class Boss34Tests : SceneTest {
 	public Boss34Tests(){ PlayerPrefs.SetFloat("CW4_mode", 1); from = Debug.lines.Count; }
 

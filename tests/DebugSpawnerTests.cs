@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 31: the debug spawner enemy_test_s.
+// The debug spawner enemy_test_s.
 public class DebugSpawnerTests : SceneTest {
 
 	static void press(string digit){

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
 
-// Jobs 37 (effects) and 38 (third-party parts), through the frames the stand-in runs.
+// The effects and the third-party parts, through the frames the stand-in runs.
 public class EffectsTests : SceneTest {
 
 	// An object at (x, 0, 0) with script T; a script with a `mesh` field gets a child with a renderer.

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Enemies;
 
-// Jobs 21-25: enemies 1 to 5, each in a room with the player and a release-mode grid.
+// Enemies 1 to 5, each in a room with the player and a release-mode grid.
 public class Enemies1to5Tests : SceneTest {
 
 	static void no_faults(int from){

@@ -3,10 +3,10 @@ using UnityEngine;
 using Xunit;
 using static Enemies2;
 
-// Jobs 26-30: enemies 6 to 10 in a room with the player.
+// Enemies 6 to 10 in a room with the player.
 public class Enemies2Tests : SceneTest {
 
-	// Job 26: the titan roams free cells; the first hit makes it roar and charge; its clip events
+	// The titan roams free cells; the first hit makes it roar and charge; its clip events
 	// hurt the player; the roar's shock leaves it be; at 0 hp it leaves its death body, which sinks.
 	[Fact]
 	public void enemy6(){
@@ -82,7 +82,7 @@ public class Enemies2Tests : SceneTest {
 		Assert.False(errors(lines));
 	}
 
-	// Job 27: the cocoon moves to a free cell at step 2, fires a homing bullet every 350 steps that
+	// The cocoon moves to a free cell at step 2, fires a homing bullet every 350 steps that
 	// hurts the player, and at 0 hp releases three crawlers, which the roar stuns, which chase and
 	// bite the player, and which leave a death body when killed.
 	[Fact]
@@ -169,7 +169,7 @@ public class Enemies2Tests : SceneTest {
 		Assert.False(errors(lines));
 	}
 
-	// Job 28: the wall spider runs along a wall until it has seen it long enough, leaps onto it,
+	// The wall spider runs along a wall until it has seen it long enough, leaps onto it,
 	// walks it, fires, drops back to the floor and bites; the shock stuns it only on the ground.
 	[Fact]
 	public void enemy8(){
@@ -232,7 +232,7 @@ public class Enemies2Tests : SceneTest {
 		Assert.False(errors(lines));
 	}
 
-	// Job 29: the hover shooter bobs, is stunned by the shock, approaches, fires a lobbed bullet that
+	// The hover shooter bobs, is stunned by the shock, approaches, fires a lobbed bullet that
 	// hits the player, then flies to a free cell; at 0 hp it goes with its target.
 	[Fact]
 	public void enemy9(){
@@ -298,7 +298,7 @@ public class Enemies2Tests : SceneTest {
 		Assert.False(errors(lines));
 	}
 
-	// Job 30: the charger chases, winds up after 100 sightings and charges into the player; the
+	// The charger chases, winds up after 100 sightings and charges into the player; the
 	// shock leaves it be; it dies only below 0 hp, into an explosion, pieces and coins.
 	[Fact]
 	public void enemy10(){

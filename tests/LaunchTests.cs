@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15, 16 and 17: first launch and reset, the tutorial pop-ups, the achievements controller.
+// First launch and reset, the tutorial pop-ups, the achievements controller.
 public class LaunchTests : System.IDisposable {
 	string prefs_file = PlayerPrefs.file;
 	public LaunchTests(){

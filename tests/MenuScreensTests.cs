@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 3 and 4: the overwrite question and difficulty, the options panel and chapter select,
+// The overwrite question and difficulty, the options panel and chapter select,
 // through real clicks, drags and keys on their widgets.
 public class MenuScreensTests : SceneTest {
 

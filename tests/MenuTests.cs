@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the main menu, through real clicks on its pgs widgets.
+// The main menu, through real clicks on its pgs widgets.
 public class MenuTests : SceneTest {
 
 	static void open_menu(){

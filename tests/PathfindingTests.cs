@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 19: the pathfinding grid (grid_creator_s, pps_obj_s, cell_s).
+// The pathfinding grid (grid_creator_s, pps_obj_s, cell_s).
 public class PathfindingTests : SceneTest {
 
 	// Stands in for an enemy: tells its pps_obj_s to walk to the target each step.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 and 9: the pause menu, and the player's hits and death, in a level (Level.cs).
+// The pause menu, and the player's hits and death, in a level (Level.cs).
 public class PauseDeathTests : SceneTest {
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-8 and 10: the player moves, looks, fires, roars and picks things up in a level (Level.cs).
+// The player moves, looks, fires, roars and picks things up in a level (Level.cs).
 public class PlayerTests : SceneTest {
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }

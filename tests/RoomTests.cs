@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 14: a level's chain of rooms (Rooms.cs) with the player (Level.cs), and loading a checkpoint.
+// A level's chain of rooms (Rooms.cs) with the player (Level.cs), and loading a checkpoint.
 public class RoomTests : SceneTest {
 
 	// Two rooms; each spawns two of type 0 and one of type 1, at most one of each at a time.

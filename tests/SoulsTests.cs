@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 and 12: chests, souls and the keepers, in a level (Level.cs).
+// Chests, souls and the keepers, in a level (Level.cs).
 public class SoulsTests : SceneTest {
 
 	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
