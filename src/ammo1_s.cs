@@ -13,31 +13,31 @@ public class ammo1_s : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{ 
-		this.pgs = GetComponent <pgs>();
+		pgs = GetComponent <pgs>();
 		
 			// Needs an object named gg in the scene.
-			this. gg_s = GameObject.Find ("gg").GetComponent <gg_s>();
+			gg_s = GameObject.Find ("gg").GetComponent <gg_s>();
 			
 	}
 	
 	// Update is called once per frame
 	void Update () 
 	{
-			if (this.gg_s.curr_weapon == 1)
+			if (gg_s.curr_weapon == 1)
 			{
-				this.pgs.TextSettings.one_string = this.gg_s.ammo + "/∞";
+				pgs.TextSettings.one_string = gg_s.ammo + "/∞";
 			}
-			if (this.gg_s.curr_weapon == 2)
+			if (gg_s.curr_weapon == 2)
 			{
-				this.pgs.TextSettings.one_string = this.gg_s.ammo2.ToString();
+				pgs.TextSettings.one_string = gg_s.ammo2.ToString();
 			}
-			if (this.gg_s.curr_weapon == 3)
+			if (gg_s.curr_weapon == 3)
 			{
-				this.pgs.TextSettings.one_string = this.gg_s.ammo3.ToString();
+				pgs.TextSettings.one_string = gg_s.ammo3.ToString();
 			}
-			if (this.gg_s.curr_weapon == 4)
+			if (gg_s.curr_weapon == 4)
 			{
-				this.pgs.TextSettings.one_string = this.gg_s.ammo4.ToString();
+				pgs.TextSettings.one_string = gg_s.ammo4.ToString();
 			}
 	}
 }

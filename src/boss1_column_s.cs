@@ -58,8 +58,8 @@ public class boss1_column_s : MonoBehaviour
 
 	void  on_eff()
 	{
-		GameObject aaa = Instantiate(shake_eff,transform.position,transform.rotation) as GameObject;
-		aaa.transform.parent = transform;
+		GameObject shake = Instantiate(shake_eff,transform.position,transform.rotation) as GameObject;
+		shake.transform.parent = transform;
 	}
 
 	/// <summary>

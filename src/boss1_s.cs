@@ -144,8 +144,8 @@ public class boss1_s : MonoBehaviour
 					}
 					my_breath = sound_controller_s.sound_play("sound_boss1_breath",transform.position);
 					my_breath.transform.parent = transform;
-					GameObject aaaa = Instantiate(boss_first_eff,transform.position,transform.rotation) as GameObject;
-					aaaa.transform.parent = transform;
+					GameObject first_eff = Instantiate(boss_first_eff,transform.position,transform.rotation) as GameObject;
+					first_eff.transform.parent = transform;
 					GameObject.Find("boss_flask").SendMessage("start_fight");
 				}
 				// Intro timeline in physics ticks: rise until y reaches 1.25 (collider enabled
@@ -292,11 +292,11 @@ public class boss1_s : MonoBehaviour
 							if (culumn_rel > 50 && culumn_rel < 300)
 							{
 								curr_anim = "shake";
-								float qwrr = 0.03f;
+								float jitter = 0.03f;
 								// Shifts by -0.03 then adds 0..0.06 on x and z, a random jitter of
 								// up to 0.03 either way each tick.
-								my_column.transform.position -= new Vector3(qwrr,0,qwrr);
-								my_column.transform.position += new Vector3(Random.value * (qwrr * 2),0,Random.value * (qwrr * 2));
+								my_column.transform.position -= new Vector3(jitter,0,jitter);
+								my_column.transform.position += new Vector3(Random.value * (jitter * 2),0,Random.value * (jitter * 2));
 								my_column.transform.Rotate(0,0,7);
 								transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.LookRotation(my_column.transform.position - transform.position),0.3f);
 								transform.rotation = Quaternion.Euler(0,transform.rotation.eulerAngles.y - 5,transform.rotation.eulerAngles.z); 
@@ -308,8 +308,8 @@ public class boss1_s : MonoBehaviour
 							}
 							if (culumn_rel == 302)
 							{
-								GameObject aaa = GameObject.Find("hand_bone");
-								my_column.transform.parent = aaa.transform;
+								GameObject hand_bone = GameObject.Find("hand_bone");
+								my_column.transform.parent = hand_bone.transform;
 								gg_s.SendMessage("camera_quake",2f);
 								sound_controller_s.sound_play("sound_boss1_grab",transform.position);
 							}
@@ -410,7 +410,7 @@ public class boss1_s : MonoBehaviour
 				transform.Rotate(5,0,-3);
 				
 				one_eff2 = 1;
-				GameObject aaaa = Instantiate(boss_end_eff,transform.position,transform.rotation) as GameObject;
+				Instantiate(boss_end_eff,transform.position,transform.rotation);
 				Destroy(my_breath);
 				sound_controller_s.sound_play("sound_boss1_end",transform.position);
 			}
@@ -554,11 +554,11 @@ public class boss1_s : MonoBehaviour
 	void  event_shot()
 	{
 		sound_controller_s.sound_play("sound_boss1_shot",transform.position);
-		GameObject aaa = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
-		aaa.transform.Rotate(0,45,0);
-		aaa = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
-		aaa.transform.Rotate(0,-45,0);
-		aaa = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
+		GameObject bullet = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
+		bullet.transform.Rotate(0,45,0);
+		bullet = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
+		bullet.transform.Rotate(0,-45,0);
+		bullet = Instantiate(boss1_bullet,bullet_pos.transform.position,transform.rotation) as GameObject;
 	}
 
 	public void  set_damage(float value)
