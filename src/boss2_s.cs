@@ -392,7 +392,7 @@ public class boss2_s : MonoBehaviour {
 
 								// This value is passed to Cos and Sin as radians, offsetting the
 								// whole volley by 4 units around the player.
-								float ff = Random.value * 360;
+								float volley_angle = Random.value * 360;
 
 
 								sound_controller_s.sound_play("sound_spike_shot", transform.position);
@@ -401,7 +401,7 @@ public class boss2_s : MonoBehaviour {
 
 
 								for(i = 0; i < 20; i++){
-									GameObject new_cell = (GameObject)Instantiate(bullet, transform.position, transform.rotation);
+									GameObject new_bullet = (GameObject)Instantiate(bullet, transform.position, transform.rotation);
 									// Each spike targets a random point in a 6x6 square 3 units
 									// below the player, shifted by that offset.
 									Vector3 new_pos = gg.transform.position - new Vector3(0, 3, 0);
@@ -409,10 +409,10 @@ public class boss2_s : MonoBehaviour {
 									new_pos += new Vector3(Random.value * 6, 0, Random.value * 6);
 
 
-									new_pos.x += Mathf.Cos(ff) * 4;
-									new_pos.z += Mathf.Sin(ff) * 4;
+									new_pos.x += Mathf.Cos(volley_angle) * 4;
+									new_pos.z += Mathf.Sin(volley_angle) * 4;
 
-									new_cell.SendMessage("set_pos", new_pos);
+									new_bullet.SendMessage("set_pos", new_pos);
 								}
 							}
 							transform.Rotate(0, 0, 10);
@@ -575,7 +575,7 @@ public class boss2_s : MonoBehaviour {
 									}
 
 									if(Random.value > 0.7f){
-										GameObject eee = (GameObject)Instantiate(earth_piece_small, transform.position - new Vector3(0, 1.3f, 0), Quaternion.Euler(0, 0, 0));												
+										Instantiate(earth_piece_small, transform.position - new Vector3(0, 1.3f, 0), Quaternion.Euler(0, 0, 0));												
 									}
 
 								}
@@ -686,8 +686,8 @@ public class boss2_s : MonoBehaviour {
 
 				gg.SendMessage("set_invis");
 
-				GameObject ggg = (GameObject)Instantiate(boss2_end, transform.position - new Vector3(0, 1.8f, 0), transform.rotation);
-				ggg.transform.rotation = Quaternion.Euler(ggg.transform.rotation.eulerAngles.x + 90,ggg.transform.rotation.eulerAngles.y,ggg.transform.rotation.eulerAngles.z);
+				GameObject end_body = (GameObject)Instantiate(boss2_end, transform.position - new Vector3(0, 1.8f, 0), transform.rotation);
+				end_body.transform.rotation = Quaternion.Euler(end_body.transform.rotation.eulerAngles.x + 90,end_body.transform.rotation.eulerAngles.y,end_body.transform.rotation.eulerAngles.z);
 				sound_controller_s.sound_play("sound_boss2_end", transform.position);
 
 				Instantiate(boss_end_eff, transform.position + new Vector3(0, 1, 0), transform.rotation);
@@ -698,7 +698,7 @@ public class boss2_s : MonoBehaviour {
 
 
 				for(i = 0; i < 15; i++){
-					GameObject eeee = (GameObject)Instantiate(boss2_piece, transform.position + new Vector3(0, 1, 0), transform.rotation);
+					Instantiate(boss2_piece, transform.position + new Vector3(0, 1, 0), transform.rotation);
 				}
 				
 				Destroy(gameObject);
@@ -726,11 +726,11 @@ public class boss2_s : MonoBehaviour {
 	public void set_damage(float value){
 
 
-		int damage_this = 1;
+		int keep_alive = 1;
 		// While mid-roll, in ticks 51..199, lethal damage is let through; otherwise hp is held at
 		// 1 and the boss cannot die.
 		if(mode == 3 && rel3 > 50 && rel3 < 200){
-			damage_this = 0;
+			keep_alive = 0;
 		}
 
 
@@ -746,7 +746,7 @@ public class boss2_s : MonoBehaviour {
 		if(gg_s.diff_level == 2){hp -= value / 13;}
 		if(gg_s.diff_level == 3){hp -= value / 16;}
 
-		if(hp <= 0 && damage_this == 1){
+		if(hp <= 0 && keep_alive == 1){
 			hp = 1;
 		}
 	}

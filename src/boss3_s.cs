@@ -160,8 +160,8 @@ public class boss3_s : MonoBehaviour {
 					if (PlayerPrefs.GetFloat("CW4_clear")<6) PlayerPrefs.SetFloat("CW4_clear", 6);
 					my_breath = sound_controller_s.sound_play("sound_boss3_breath",transform.position);
 					my_breath.transform.parent = transform;
-					GameObject sssd = (GameObject)Instantiate (boss_first_eff, transform.position, transform.rotation);
-					sssd.transform.parent = transform;
+					GameObject my_first_eff = (GameObject)Instantiate (boss_first_eff, transform.position, transform.rotation);
+					my_first_eff.transform.parent = transform;
 					GameObject.Find("boss_flask").SendMessage("start_fight");
 				}
 				++first_rel;
@@ -449,8 +449,8 @@ public class boss3_s : MonoBehaviour {
 								if (i==0) {
 									my_shot.SendMessage("is_first");
 								}
-								GameObject sds = sound_controller_s.sound_play("sound_boss3_ray",transform.position);
-								sds.transform.parent = my_shot.transform;
+								GameObject ray_sound = sound_controller_s.sound_play("sound_boss3_ray",transform.position);
+								ray_sound.transform.parent = my_shot.transform;
 							}
 							sound_controller_s.sound_play("sound_boss3_roar",transform.position);
 						}
@@ -487,9 +487,9 @@ public class boss3_s : MonoBehaviour {
 			}
 			if (white_alpha>0.95f && !one_under_blood) {
 				one_under_blood=true;
-				GameObject hjsd = (GameObject)Instantiate (under_blood, transform.position, under_blood.transform.rotation);
-				hjsd.transform.parent = transform;
-				hjsd.transform.localPosition = new Vector3 (0.051f, -1.86f, -3.092f);
+				GameObject my_under_blood = (GameObject)Instantiate (under_blood, transform.position, under_blood.transform.rotation);
+				my_under_blood.transform.parent = transform;
+				my_under_blood.transform.localPosition = new Vector3 (0.051f, -1.86f, -3.092f);
 			}
 			if (end_rel==700) {
 				if (PlayerPrefs.GetFloat("CW4_clear")<7) PlayerPrefs.SetFloat("CW4_clear", 7);
@@ -555,8 +555,8 @@ public class boss3_s : MonoBehaviour {
 		if (hp>80) target_alpha=0.6f;
 		if (hp>90) target_alpha=0.3f;
 		if (hp>95) target_alpha=0.1f;
-		int my_rand=1;
-		if (mode==1 || mode==2) my_rand=0;
+		int keep_alive=1;
+		if (mode==1 || mode==2) keep_alive=0;
 		if (gg_s.diff_level==1) {
 			hp -= value/18f;
 		}
@@ -566,7 +566,7 @@ public class boss3_s : MonoBehaviour {
 		if (gg_s.diff_level==3) {
 			hp -= value/23f;
 		}
-		if (hp<=0 && my_rand==1) {
+		if (hp<=0 && keep_alive==1) {
 			hp=1f;
 		}
 	}
@@ -615,10 +615,10 @@ public class boss3_s : MonoBehaviour {
 	private RaycastHit my_ray (Vector3 start_pos, Vector3 dir, float dist) {
 		Debug.DrawRay (start_pos, (start_pos+dir-start_pos).normalized*dist, Color.white);
 		Debug.DrawRay (start_pos, (start_pos+dir-start_pos).normalized*0.1f, Color.blue);
-		RaycastHit her;
+		RaycastHit hit;
 		// Layer mask -5 hits every layer except layer 2.
-		Physics.Raycast (start_pos, (start_pos+dir-start_pos).normalized, out her, dist, -5);
-		return her;
+		Physics.Raycast (start_pos, (start_pos+dir-start_pos).normalized, out hit, dist, -5);
+		return hit;
 	}
 	void OnGUI() {
 		// GUI.depth -10000 draws the fades over other OnGUI layers.

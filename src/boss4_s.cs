@@ -267,9 +267,9 @@ public class boss4_s : MonoBehaviour {
 			if(white_alpha>0.95f&&one_under_blood == false){
 				one_under_blood = true;
 				
-				GameObject under_blood_ = Instantiate(under_blood,transform.position,under_blood.transform.rotation) as GameObject;
-				under_blood_.transform.parent = transform;
-				under_blood_.transform.localPosition = new Vector3(0.306f,-1.158f,-1.297f);
+				GameObject my_under_blood = Instantiate(under_blood,transform.position,under_blood.transform.rotation) as GameObject;
+				my_under_blood.transform.parent = transform;
+				my_under_blood.transform.localPosition = new Vector3(0.306f,-1.158f,-1.297f);
 			}
 			if(end_rel == 700){
 				Instantiate(chapter,transform.position,transform.rotation);
@@ -358,8 +358,8 @@ public class boss4_s : MonoBehaviour {
 	void  shot_now (){
 		gg_s.camera_quake(1);
 		GameObject bullet1 = Instantiate(bullet,transform.position+new Vector3(0,0.3f,0),transform.rotation) as GameObject;
-		GameObject ball_sound = sound_controller_s.sound_play("sound_boss4_shot",transform.position);
-		ball_sound.transform.parent = bullet1.transform;
+		GameObject shot_sound = sound_controller_s.sound_play("sound_boss4_shot",transform.position);
+		shot_sound.transform.parent = bullet1.transform;
 	}
 	
 	void  shock_now (){

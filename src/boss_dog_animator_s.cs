@@ -9,7 +9,7 @@ public class boss_dog_animator_s : MonoBehaviour {
 	private GameObject mesh;
 
 	void Start () {
-		mesh = (GameObject) transform.parent.gameObject;
+		mesh = transform.parent.gameObject;
 	}
 	void FixedUpdate () {
 	}
