@@ -205,7 +205,7 @@ public class enemy10_s : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Likely an animation event: freezes the clip and starts the wind-up count.
+	/// Animation event, passed on by enemy10_animator_s: freezes the clip and starts the wind-up count.
 	/// </summary>
 	private void impact_now () {
 		my_anim.speed = 0;

@@ -8,14 +8,14 @@ public class gameover_eff_s : MonoBehaviour
 	{
 		my_camera = GameObject.Find("Main Camera");
 		// The overlay is moved onto the camera and parented to it, so it follows the view.
-		this.transform.position = my_camera.transform.position;
-		this.transform.parent = my_camera.transform;
+		transform.position = my_camera.transform.position;
+		transform.parent = my_camera.transform;
 	}
 	
 	void  FixedUpdate ()
 	{
 		// The local rotation is reset every physics step to keep the overlay level with the
 		// camera.
-		this.transform.localRotation = Quaternion.Euler(0,0,0);
+		transform.localRotation = Quaternion.Euler(0,0,0);
 	}
 }

@@ -105,7 +105,7 @@ for(int i=0;i<all_enemy_point.Length;i++){
 all_point_rend = all_enemy_point[i].GetComponentsInChildren<Renderer>();	
 // Enemy spawn markers stay active for lookup by tag but are hidden from view.
 for(int i2=0;i2<all_point_rend.Length;i2++){
-((Renderer)all_point_rend[i2]).GetComponent<Renderer>().enabled = false;
+all_point_rend[i2].GetComponent<Renderer>().enabled = false;
 }
 }
 shadow_mode = PlayerPrefs.GetFloat("shadow_mode");
@@ -113,7 +113,7 @@ shadow_mode = PlayerPrefs.GetFloat("shadow_mode");
 // hard or soft shadows; any other value leaves every light except gg_light without shadows.
 Component [] l = FindObjectsOfType<Light>();
 for(int i=0;i<l.Length;i++){
-if(((Light)l[i]).name!="gg_light"){
+if(l[i].name!="gg_light"){
 l[i].GetComponent<Light>().shadows = LightShadows.None;
 }
 }

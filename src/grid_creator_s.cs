@@ -446,7 +446,7 @@ public class grid_creator_s : MonoBehaviour
             Vector3 temp_view = Vector3.zero;
             if (my_pps_camera == null)
             {
-                all_camera = UnityEngine.Object.FindObjectsOfType<Camera>();
+                all_camera = FindObjectsOfType<Camera>();
                 for (i = 0; i < all_camera.Length; i++)
                 {
                     all_camera[i].GetComponent<Camera>().enabled = false;
@@ -511,7 +511,7 @@ public class grid_creator_s : MonoBehaviour
             {
                 if (all_cells[i].gameObject.name == "grid_cell(Clone)")
                 {
-                    UnityEngine.Object.Destroy(all_cells[i].gameObject);
+                    Destroy(all_cells[i].gameObject);
                 }
             }
             for (i = 0; i < size_x; i++)

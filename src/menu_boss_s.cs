@@ -88,7 +88,7 @@ public class menu_boss_s : MonoBehaviour {
 	{
 		// Needs scene objects sound_controller, Main Camera, Character001LLeg2 and distort_plane;
 		// a missing one leads to null errors here or later.
-		sound_controller = GameObject.Find("sound_controller") as GameObject;
+		sound_controller = GameObject.Find("sound_controller");
 		sound_controller_s = sound_controller.GetComponent <sound_controller_s>();
 		
 		// As a child, the breath sound follows the boss and is destroyed with him.

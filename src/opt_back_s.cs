@@ -35,12 +35,12 @@ public class opt_back_s : MonoBehaviour
 			// The slider value in 0..1 is scaled to 0..12 and rounded up to pick the list index.
 			// For example, 0.5 gives 6, which is 1360x768. Any value above 0 selects at least
 			// entry 1.
-			float sss = PlayerPrefs.GetFloat("CW4_screen_value")*12;
-			sss = Mathf.Ceil(sss);
+			float scr_index = PlayerPrefs.GetFloat("CW4_screen_value")*12;
+			scr_index = Mathf.Ceil(scr_index);
 
-			print (scr_text[(int)sss].x+" x "+scr_text[(int)sss].y);
+			print (scr_text[(int)scr_index].x+" x "+scr_text[(int)scr_index].y);
 			// The resolution is applied in fullscreen mode.
-			Screen.SetResolution((int)(Mathf.Ceil(scr_text[(int)sss].x)), (int)(Mathf.Ceil(scr_text[(int)sss].y)), true);
+			Screen.SetResolution((int)(Mathf.Ceil(scr_text[(int)scr_index].x)), (int)(Mathf.Ceil(scr_text[(int)scr_index].y)), true);
 			
 			// The options set is removed, then the pause set is rebuilt in game scenes and the
 			// base menu in the "menu" scene.

@@ -508,7 +508,7 @@ void FixedUpdate()
 
      font_shadow.fontSize = TextSettings.size_text;
      font_shadow.font = TextSettings.font;
-     font_shadow.contentOffset = new Vector2(TextSettings.text_offset.x + TextSettings.shadow_offset.x, TextSettings.text_offset.y + TextSettings.shadow_offset.y);;
+     font_shadow.contentOffset = new Vector2(TextSettings.text_offset.x + TextSettings.shadow_offset.x, TextSettings.text_offset.y + TextSettings.shadow_offset.y);
      font_shadow.alignment = TextSettings.text_alignment;  
      font_shadow.normal.textColor = TextSettings.color_shadow_text;
     } 
@@ -566,7 +566,7 @@ void z_text_position_calc(int value)
     if (TextSettings.text_alignment == TextAnchor.MiddleRight)
      {
       coord_for_scale.x = x + first_offset.x + width;
-      coord_for_scale.y = y + first_offset.y + half_height;;
+      coord_for_scale.y = y + first_offset.y + half_height;
      }
     if (TextSettings.text_alignment == TextAnchor.LowerRight)
      {

@@ -67,19 +67,19 @@ public class quality_slider_s : MonoBehaviour
 		// exactly 0 gives TRASH.
 		float qual = Mathf.Ceil(value*4);
 
-		string str1 = string.Empty;
+		string qual_name = string.Empty;
 		if (qual == 0)
-			str1 = "TRASH";
+			qual_name = "TRASH";
 		if (qual == 1)
-			str1 = "LOW";
+			qual_name = "LOW";
 		if (qual == 2)
-			str1 = "MIDDLE";
+			qual_name = "MIDDLE";
 		if (qual == 3)
-			str1 = "GOOD";
+			qual_name = "GOOD";
 		if (qual == 4)
-			str1 = "MAX";
+			qual_name = "MAX";
 
-		pgs.TextSettings.one_string = "Textures: "+str1;
+		pgs.TextSettings.one_string = "Textures: "+qual_name;
 
 
 		if (step<10)

@@ -36,7 +36,7 @@ public class room_controller_s : MonoBehaviour {
 	private int this_room_number;
 
 
-	private float some_dist=100000;
+	private float nearest_dist=100000;
 
 	private gg_s gg_s;
 
@@ -123,27 +123,27 @@ public class room_controller_s : MonoBehaviour {
 
 
 		// The nearest gate of each tag to the grid centre is taken as this room's entry and exit
-		// gate; some_dist is reset between the two searches.
+		// gate; nearest_dist is reset between the two searches.
 		for(i=0;i<all_first_gate.Length;i++) {
 
 			float dist=Vector3.Distance(grid_centr,all_first_gate[i].transform.position);
 
-			if(dist<some_dist) {
+			if(dist<nearest_dist) {
 				close_first=all_first_gate[i];
-				some_dist=dist;
+				nearest_dist=dist;
 			}
 
 		}
 
-		some_dist=100000;
+		nearest_dist=100000;
 
 		for(i=0;i<all_second_gate.Length;i++) {
 
 			float dist=Vector3.Distance(grid_centr,all_second_gate[i].transform.position);
 			
-			if(dist<some_dist) {
+			if(dist<nearest_dist) {
 				open_second=all_second_gate[i];
-				some_dist=dist;
+				nearest_dist=dist;
 			}
 			
 		}
@@ -196,13 +196,13 @@ public class room_controller_s : MonoBehaviour {
 
 			complete=1;
 
-			GameObject[] all_enemies;
+			GameObject[] alive_enemies;
 
-			all_enemies=GameObject.FindGameObjectsWithTag("enemy");
+			alive_enemies=GameObject.FindGameObjectsWithTag("enemy");
 
-			for(int i=0;i<all_enemies.Length;i++) {
+			for(int i=0;i<alive_enemies.Length;i++) {
 
-				Destroy(all_enemies[i]);
+				Destroy(alive_enemies[i]);
 
 			}
 
@@ -444,9 +444,9 @@ public class room_controller_s : MonoBehaviour {
 
 					if(GameObject.Find("restore_point(Clone)")==null) {
 
-						Vector2 enemy_pos=grid_creator_s.get_free_coord();
+						Vector2 keeper_pos=grid_creator_s.get_free_coord();
 
-						Instantiate(restore_point,new Vector3(enemy_pos.x,0.24f,enemy_pos.y),Quaternion.Euler(0,0,0));
+						Instantiate(restore_point,new Vector3(keeper_pos.x,0.24f,keeper_pos.y),Quaternion.Euler(0,0,0));
 
 						GameObject message;
 
@@ -516,25 +516,25 @@ public class room_controller_s : MonoBehaviour {
 
 					for(int i=0;i<under_tag.Length;i++) {
 
-						int rand=int.Parse(get_last_numbers(under_tag[i].name,"y"));
+						int enemy_type=int.Parse(get_last_numbers(under_tag[i].name,"y"));
 
-						curr_count[rand]++;
+						curr_count[enemy_type]++;
 
 					}
 
-					int need_enemy=1;
+					int all_killed=1;
 
 					for(int i=0;i<enemy_need.Length;i++) {
 
 						// The room clears only when every type has spawned its full quota and none
 						// of them remain alive.
 						if(created[i]<enemy_need[i] || curr_count[i]!=0) {
-							need_enemy=0;
+							all_killed=0;
 						}
 
 					}
 
-					if(need_enemy==1 && complete==0) {
+					if(all_killed==1 && complete==0) {
 
 						complete=1;
 
@@ -616,9 +616,9 @@ public class room_controller_s : MonoBehaviour {
 
 		if(GameObject.Find("restore_point(Clone)")==null) {
 
-				Vector2 enemy_pos=grid_creator_s.get_free_coord();
+				Vector2 keeper_pos=grid_creator_s.get_free_coord();
 
-				Instantiate(restore_point,new Vector3(enemy_pos.x,0.24f,enemy_pos.y),Quaternion.Euler(0,0,0));
+				Instantiate(restore_point,new Vector3(keeper_pos.x,0.24f,keeper_pos.y),Quaternion.Euler(0,0,0));
 
 				
 

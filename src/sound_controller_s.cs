@@ -20,7 +20,7 @@ void Awake ()
     volume= PlayerPrefs.GetFloat("CW4_snd_value", volume);
     for(i=0;i<sounds.Length;i++){
        // Prefab names must be unique; a duplicate throws on Add.
-       dic_sounds.Add(sounds[i].name,sounds[i].gameObject);
+       dic_sounds.Add(sounds[i].name,sounds[i]);
        dic_volume.Add(sounds[i].name,sounds[i].GetComponent<AudioSource>().volume);
     }
 }

@@ -13,13 +13,13 @@ public class title_s : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		sound_controller = GameObject.Find("sound_controller") as GameObject;
+		sound_controller = GameObject.Find("sound_controller");
 		sound_controller_s = sound_controller.GetComponent <sound_controller_s>();
 		
 		
 		
-		GameObject bullt = sound_controller_s.sound_play ("sound_title",transform.position);
-		bullt.transform.parent = transform;
+		GameObject title_sound = sound_controller_s.sound_play ("sound_title",transform.position);
+		title_sound.transform.parent = transform;
 	}
 	
 	void FixedUpdate () 

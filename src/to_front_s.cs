@@ -10,7 +10,7 @@ public class to_front_s : MonoBehaviour
 		all_rend = GetComponentsInChildren <Renderer>();
 		for (int w = 0; w < all_rend.Length; w ++)
 		{
-			((Renderer)all_rend [w]).GetComponent <Renderer>().material.renderQueue = 5000;
+			all_rend [w].GetComponent <Renderer>().material.renderQueue = 5000;
 		}
 	}
 	

@@ -98,19 +98,19 @@ public class wave_s : MonoBehaviour
             Physics.IgnoreCollision(my_coll, GameObject.Find("room_controller").GetComponent<Collider>());
         }
 
-        GameObject[] allGates = GameObject.FindGameObjectsWithTag("tag_second_gate");
+        GameObject[] second_gates = GameObject.FindGameObjectsWithTag("tag_second_gate");
         i = 0;
-        while (i < allGates.Length)
+        while (i < second_gates.Length)
         {
-            Physics.IgnoreCollision(my_coll, allGates[i].GetComponent<Collider>());
+            Physics.IgnoreCollision(my_coll, second_gates[i].GetComponent<Collider>());
             i++;
         }
 
-        GameObject[] allGates2 = GameObject.FindGameObjectsWithTag("tag_first_gate");
+        GameObject[] first_gates = GameObject.FindGameObjectsWithTag("tag_first_gate");
         i = 0;
-        while (i < allGates2.Length)
+        while (i < first_gates.Length)
         {
-            Physics.IgnoreCollision(my_coll, allGates2[i].GetComponent<Collider>());
+            Physics.IgnoreCollision(my_coll, first_gates[i].GetComponent<Collider>());
             i++;
         }
 
