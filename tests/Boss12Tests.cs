@@ -1,11 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Level;
 
 // Bosses 1 and 2 in a level with the player (Level.cs, Bosses.cs).
 public class Boss12Tests : SceneTest {
 
-	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static float bar => GameObject.Find("boss_scaler").transform.localScale.y;
 	static string clip => GameObject.Find("music_controller").GetComponent<AudioSource>().clip.name;
 	// Runs frames until done (at most max).

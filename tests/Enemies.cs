@@ -61,7 +61,6 @@ public static class Enemies {
 	public static void hit(Component e){ e.GetComponent<Collider>().SendMessage("set_damage", 1); }
 	// wave_s's shock, as it sends it to every object tagged "enemy"
 	public static void shock(){ foreach (var g in GameObject.FindGameObjectsWithTag("enemy")) g.SendMessage("shock_now", 50); }
-	public static int count(string name){ return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	// runs frames until done() or max frames; gives the frames run
 	public static int until(Func<bool> done, int max){
 		int i = 0;

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Enemies;
+using static Level;
 
 // Enemies 1 to 5, each in a room with the player and a release-mode grid.
 public class Enemies1to5Tests : SceneTest {

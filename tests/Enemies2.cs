@@ -62,7 +62,6 @@ public static class Enemies2 {
 		Physics.IgnoreCollision(w.GetComponent<BoxCollider>(), gg.GetComponent<Collider>());
 		return w;
 	}
-	public static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	public static float flat(Vector3 a, Vector3 b){ return Vector2.Distance(new Vector2(a.x, a.z), new Vector2(b.x, b.z)); }
 	// Runs frames until done() holds, at most max; returns whether it did.
 	public static bool until(System.Func<bool> done, int max){

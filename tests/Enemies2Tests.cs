@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Enemies2;
+using static Level;
 
 // Enemies 6 to 10 in a room with the player.
 public class Enemies2Tests : SceneTest {

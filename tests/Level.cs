@@ -167,6 +167,9 @@ public static class Level {
 		gg.button_restart = Host.Prefab(MenuScene.widget<button_restart_s>(null, "button_restart", "Restart", 180).gameObject);
 	}
 
+	// How many objects in the scene have this name.
+	public static int count(string name){ return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
+
 	// Holds the left button until the shot clip plays, then fires the clip's events through test_s.
 	public static void shoot(){
 		Host.Mouse(0, true);

@@ -1,12 +1,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Level;
 
 // The pause menu, and the player's hits and death, in a level (Level.cs).
 public class PauseDeathTests : SceneTest {
 
 	static void press(string key){ Host.Key(key, true); Host.Frame(); Host.Key(key, false); Host.Frame(); }
-	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static GameObject find(string name){ return GameObject.Find(name); }
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Level;
 
 // The player moves, looks, fires, roars and picks things up in a level (Level.cs).
 public class PlayerTests : SceneTest {
@@ -14,7 +15,6 @@ public class PlayerTests : SceneTest {
 		Host.Axis("Mouse X", 0);
 		Host.Axis("Mouse Y", 0);
 	}
-	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static bool shows(string text){ return MenuScene.texts().Contains(text); }
 
 	[Fact]

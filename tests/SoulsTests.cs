@@ -1,11 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Level;
 
 // Chests, souls and the keepers, in a level (Level.cs).
 public class SoulsTests : SceneTest {
 
-	static int count(string name){ return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static bool shows(string text){ return Host.Screen.Any(e => e.text != null && e.text.Contains(text)); }
 	static GameObject with_mesh(string name){
 		var g = new GameObject(name);
