@@ -119,7 +119,6 @@ public class pgs : MonoBehaviour
  public int depth =-1000;
 
  private int c_index = -1;
- private int c_end;
 
  private int text_rel;
  private int step2;
@@ -435,7 +434,7 @@ void FixedUpdate()
     if (c_index > -1)
      {
       // Keeps the text between the end of the opening tag and the last closing tag.
-      c_end = TextSettings.text[cycle].IndexOf('>', c_index) + 1;
+      int c_end = TextSettings.text[cycle].IndexOf('>', c_index) + 1;
       new_text_line = TextSettings.text[cycle].Substring(c_end,TextSettings.text[cycle].LastIndexOf("</color>") - c_end);
       no_color_line = no_color_line + new_text_line + "\n";
      }
